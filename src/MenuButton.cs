@@ -36,7 +36,7 @@ public class MenuButton : MonoBehaviour {
 			sound_cbx.GetComponent<UICheckbox>().isChecked = true;
 		}
 		if(title != null) {
-			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATION)
+			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE)
 			{
 				title.text = Localization.instance.Get ("ACE_RESULT");
 			}
@@ -120,7 +120,7 @@ public class MenuButton : MonoBehaviour {
 		{
 			// Recorded so the rules pop-up knows it can undo this increment if closed.
 			GameManager.instance.infoScreen_origin = "Game_next_level";
-			if(GameManager.instance.mode == GameLoop.modeEnum.CALCULATION)
+			if(GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE)
 			{
 				ScreenManager.instance.PushScreen("RulesCaculeModePopup");
 			}
@@ -228,7 +228,7 @@ public class MenuButton : MonoBehaviour {
 			if(GameObject.Find("LevelPopUp(Clone)") == null)
 			{
 				GameManager.instance.infoScreen_origin = "Game_retry";
-				if(GameManager.instance.mode == GameLoop.modeEnum.CALCULATION)
+				if(GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE)
 				{
 					ScreenManager.instance.PushScreen("RulesCaculeModePopup");
 				}

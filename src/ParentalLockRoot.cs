@@ -55,15 +55,15 @@ public class ParentalLockRoot : BaseRoot
 
     switch(GameManager.instance.parentalAcces)
     {
-      case ActionToPerformAfterParental.CONTACT :
+      case GameManager.ParentalAccess.CONTACT :
         Contact();
         break;
 
-      case ActionToPerformAfterParental.WEBSITE :
+      case GameManager.ParentalAccess.WEBSITE :
         Website();
         break;
 
-      case ActionToPerformAfterParental.BUY :
+      case GameManager.ParentalAccess.BUY :
         GameManager.instance.parentalTarget.SendMessage("Buy");
         break;
     }
