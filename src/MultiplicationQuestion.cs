@@ -318,7 +318,7 @@ public class MultiplicationQuestion : QuestionBuilder {
 	    {
 		    sounds.Add(Resources.Load("Sounds/" + "double", typeof(AudioClip)) as AudioClip);
 		    sounds.Add(Resources.Load("Sounds/" + a.ToString(), typeof(AudioClip)) as AudioClip);
-	    } else if(dtype == TypeMultiplication.CombiendeAenB || dtype == TypeMultiplication.CombiendeAenB10 || dtype == TypeMultiplication.CombiendeAenB_Liste || dtype == TypeMultiplication.CombiendeAenB_CE2_J4 || dtype == TypeMultiplication.CombiendeAenB_CE2_J6)
+	    } else if(dtype == TypeMultiplication.CombiendeAenB || dtype == TypeMultiplication.CombiendeAenB10 || dtype == TypeMultiplication.CombiendeAenB_Liste || dtype == TypeMultiplication.CombiendeAenB_CE2_J4 || dtype == TypeMultiplication.CombiendeAenB_CE2_J6 || dtype == TypeMultiplication.Combien_CE2J5)
 	    {
 		    sounds.Add(Resources.Load("Sounds/" + "combien_fois", typeof(AudioClip)) as AudioClip);
 		    sounds.Add(Resources.Load("Sounds/" + a.ToString(), typeof(AudioClip)) as AudioClip);
