@@ -1,0 +1,106 @@
+// Stand-in for the Google Play In-App Billing plug-in: a plain store that answers after answerDelay, never paid or owned unless a test says so.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+public static class GoogleIAB
+{
+	// Seconds of game time before each answer, from BILLING_ANSWER_DELAY (default 2).
+	public static float answerDelay = ReadAnswerDelay();
+
+	static bool answerPaid;
+	static readonly List<string> owned = new List<string>();
+
+	static float ReadAnswerDelay()
+	{
+		float delay;
+		string text = Environment.GetEnvironmentVariable("BILLING_ANSWER_DELAY");
+		if (text != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out delay) && delay >= 0f)
+			return delay;
+		return 2f;
+	}
+
+	// Billing is always supported.
+	public static void init(string publicKey)
+	{
+		UnityEngine.Engine.After(answerDelay, GoogleIABManager.RaiseBillingSupported);
+	}
+
+	// Fails unless a test asked for paid answers; the answer is decided at the call.
+	public static void purchaseProduct(string productId)
+	{
+		if (answerPaid)
+			UnityEngine.Engine.After(answerDelay, () => GoogleIABManager.RaisePurchaseSucceeded(productId));
+		else
+			UnityEngine.Engine.After(answerDelay, () => GoogleIABManager.RaisePurchaseFailed("Purchase failed: payment not completed"));
+	}
+
+	// Owned: the asked products a test set as owned. Prices: none, there is no catalogue.
+	public static void queryInventory(string[] productIds)
+	{
+		List<string> ownedIds = new List<string>();
+		if (productIds != null)
+		{
+			foreach (string id in productIds)
+			{
+				if (owned.Contains(id) && !ownedIds.Contains(id))
+					ownedIds.Add(id);
+			}
+		}
+		UnityEngine.Engine.After(answerDelay, () => GoogleIABManager.RaiseQueryInventorySucceeded(ownedIds, new Dictionary<string, string>()));
+	}
+
+	public static void AnswerPaidForTests(bool paid)
+	{
+		answerPaid = paid;
+	}
+
+	public static void SetOwnedForTests(string productId)
+	{
+		if (!owned.Contains(productId))
+			owned.Add(productId);
+	}
+
+	public static void ResetForTests()
+	{
+		answerPaid = false;
+		owned.Clear();
+	}
+}
+
+// billingNotSupportedEvent and queryInventoryFailedEvent are never raised: this store always works.
+#pragma warning disable 0067
+public static class GoogleIABManager
+{
+	public static event Action billingSupportedEvent;
+	public static event Action<string> billingNotSupportedEvent;
+	public static event Action<string> purchaseSucceededEvent;
+	public static event Action<string> purchaseFailedEvent;
+	public static event Action<List<string>, Dictionary<string, string>> queryInventorySucceededEvent;
+	public static event Action<string> queryInventoryFailedEvent;
+#pragma warning restore 0067
+
+	internal static void RaiseBillingSupported()
+	{
+		if (billingSupportedEvent != null)
+			billingSupportedEvent();
+	}
+
+	internal static void RaisePurchaseSucceeded(string productId)
+	{
+		if (purchaseSucceededEvent != null)
+			purchaseSucceededEvent(productId);
+	}
+
+	internal static void RaisePurchaseFailed(string error)
+	{
+		if (purchaseFailedEvent != null)
+			purchaseFailedEvent(error);
+	}
+
+	internal static void RaiseQueryInventorySucceeded(List<string> ownedIds, Dictionary<string, string> prices)
+	{
+		if (queryInventorySucceededEvent != null)
+			queryInventorySucceededEvent(ownedIds, prices);
+	}
+}
