@@ -20,17 +20,25 @@ public class UICamera : MonoBehaviour
 	/// </summary>
 	static public bool Tap (GameObject go)
 	{
+		if (!CanTap(go)) return false;
+
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	/// <summary>
+	/// Host-facing: whether a touch on go would reach it.
+	/// </summary>
+	static public bool CanTap (GameObject go)
+	{
 		if (go == null || !go.activeInHierarchy) return false;
 
 		Collider col = go.GetComponent<Collider>();
 		if (col == null || !col.enabled) return false;
 
 		UICamera cam = go.transform.root.GetComponentInChildren<UICamera>();
-		if (cam != null && (cam.eventReceiverMask.value & (1 << go.layer)) == 0) return false;
-
-		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		return true;
+		return cam == null || (cam.eventReceiverMask.value & (1 << go.layer)) != 0;
 	}
 }
