@@ -140,6 +140,9 @@ public class GameHost
 		List<GameObject> onScreen = Engine.SceneObjects.Where(go => go.activeInHierarchy).ToList();
 		IEnumerable<string> texts = onScreen.Select(go => go.GetComponent<UILabel>()).Where(l => l != null && l.enabled && l.text != string.Empty).Select(l => l.text.Replace("\n", " "));
 		output.WriteLine("texts: " + string.Join(" | ", texts));
+		GameLoop game = UnityEngine.Object.FindObjectOfType(typeof(GameLoop)) as GameLoop;
+		if (game != null && game.cadre.activeInHierarchy)
+			output.WriteLine("card: " + string.Join(", ", Enumerable.Range(0, game.cadre.transform.childCount).Select(i => game.cadre.transform.GetChild(i).name)));
 		output.WriteLine("can click: " + string.Join(", ", onScreen.Where(UICamera.CanTap).Select(go => go.name).Distinct()));
 	}
 }

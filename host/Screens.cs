@@ -25,6 +25,7 @@ public static partial class Screens
 		Engine.RegisterScene("ParentalLock", ParentalLock);
 		Engine.RegisterScene("BuyInvite", BuyInvite);
 		Engine.RegisterScene("BuyConfirm", BuyConfirm);
+		Engine.RegisterScene("Game", Game);
 	}
 
 	#region Helpers
