@@ -150,6 +150,11 @@ public static partial class Screens
 
 		new GameObject("DisplayWelcomeOrMode").AddComponent<DisplayWelcomeOrMode>().sm = screens;
 
+		SoundTest soundTest = new GameObject("SoundTest").AddComponent<SoundTest>();
+		soundTest.sm = sound;
+		soundTest.scourt = new List<AudioClip> { Clip("court") };
+		soundTest.slong = new List<AudioClip> { Clip("long_1"), Clip("long_2"), Clip("long_3") };
+
 		Localization localization = new GameObject("Localization").AddComponent<Localization>();
 		localization.languages = new[] { Resources.Load("French") as TextAsset };
 	}

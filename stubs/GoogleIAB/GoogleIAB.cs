@@ -23,16 +23,25 @@ public static class GoogleIAB
 	// Billing is always supported.
 	public static void init(string publicKey)
 	{
-		UnityEngine.Engine.After(answerDelay, GoogleIABManager.RaiseBillingSupported);
+		UnityEngine.Engine.After(answerDelay, () =>
+		{
+			UnityEngine.Engine.Print("store: billing supported");
+			GoogleIABManager.RaiseBillingSupported();
+		});
 	}
 
 	// Fails unless a test asked for paid answers; the answer is decided at the call.
 	public static void purchaseProduct(string productId)
 	{
-		if (answerPaid)
-			UnityEngine.Engine.After(answerDelay, () => GoogleIABManager.RaisePurchaseSucceeded(productId));
-		else
-			UnityEngine.Engine.After(answerDelay, () => GoogleIABManager.RaisePurchaseFailed("Purchase failed: payment not completed"));
+		bool paid = answerPaid;
+		UnityEngine.Engine.After(answerDelay, () =>
+		{
+			UnityEngine.Engine.Print("store: purchase of " + productId + (paid ? " paid" : " failed: payment not completed"));
+			if (paid)
+				GoogleIABManager.RaisePurchaseSucceeded(productId);
+			else
+				GoogleIABManager.RaisePurchaseFailed("Purchase failed: payment not completed");
+		});
 	}
 
 	// Owned: the asked products a test set as owned. Prices: none, there is no catalogue.
@@ -47,7 +56,11 @@ public static class GoogleIAB
 					ownedIds.Add(id);
 			}
 		}
-		UnityEngine.Engine.After(answerDelay, () => GoogleIABManager.RaiseQueryInventorySucceeded(ownedIds, new Dictionary<string, string>()));
+		UnityEngine.Engine.After(answerDelay, () =>
+		{
+			UnityEngine.Engine.Print("store: " + (ownedIds.Count > 0 ? "owned " + string.Join(", ", ownedIds) : "nothing owned") + ", no prices");
+			GoogleIABManager.RaiseQueryInventorySucceeded(ownedIds, new Dictionary<string, string>());
+		});
 	}
 
 	public static void AnswerPaidForTests(bool paid)
