@@ -7,7 +7,7 @@ using Xunit;
 // J18 analytics, J22 layout; then the rules they rest on.
 public class GameTests
 {
-	static Session Level(string mode, string classButton, int level, string difficulty, System.Action<Session> before = null)
+	public static Session Level(string mode, string classButton, int level, string difficulty, System.Action<Session> before = null)
 	{
 		Session s = new Session(null, x =>
 		{
@@ -34,7 +34,7 @@ public class GameTests
 	}
 
 	// Types the answer (or a wrong one) on the pad and validates it.
-	static string Answer(Session s, bool right)
+	public static string Answer(Session s, bool right)
 	{
 		string printed = WaitForPad(s);
 		string typed = (Question.answer + (right ? 0 : 1)).ToString();

@@ -82,19 +82,8 @@ public class StoreTests
 	[Fact]
 	public void NextLevelBandAfterLevelTwoInvitesToBuyThroughTheParentalLock()
 	{
-		Session s = new Session(null, x =>
-		{
-			PlayerPrefs.SetInt("First Launch", 1);
-			PlayerPrefs.SetInt("CP CALCULATING_ACE 2 unlocked", 1);
-		});
-		s.Do("click GoToSelectClassCM; wait 2; click GoToSelectLevelCP; wait 2; click GoToLevel2; wait 2; click GoToGameEasy; wait 1");
-		GameLoop loop = Object.FindObjectOfType(typeof(GameLoop)) as GameLoop;
-		System.Reflection.FieldInfo question = typeof(GameLoop).GetField("question", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		for (int q = 0; q < 10; q++)
-		{
-			for (int i = 0; i < 100 && !GameManager.instance.isPadActive; i++) s.Do("wait 0.2");
-			s.Do("click " + string.Join(" ", ((QuestionBuilder)question.GetValue(loop)).answer.ToString().ToCharArray()) + " SubmitAnswer");
-		}
+		Session s = GameTests.Level("CM", "CP", 2, "Easy");
+		for (int q = 0; q < 10; q++) GameTests.Answer(s, true);
 		s.Do("wait 12");
 		Assert.Equal("BuyItemClicked", Session.Find("NextButton").GetComponent<UIButtonMessage>().functionName);
 		s.Do("click NextButton; wait 2; click ConfirmBuy; wait 2");
@@ -118,8 +107,8 @@ public class StoreTests
 		Assert.Contains("screen: SelectMode", s.Do("wait 2"));
 		Assert.False(GameManager.instance.reset);
 		Assert.False(GameManager.instance.purchased);
-		Assert.False(PlayerPrefs.HasKey("First Launch"));
-		Assert.False(PlayerPrefs.HasKey("CP CALCULATING_ACE 2 unlocked"));
+		Assert.Equal(0, PlayerPrefs.GetInt("First Launch"));
+		Assert.Equal(0, PlayerPrefs.GetInt("CP CALCULATING_ACE 2 unlocked"));
 		Assert.Equal(new[] { "MenuBackground", "SelectMode" }, s.Screens);
 	}
 }

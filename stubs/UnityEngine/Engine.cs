@@ -465,7 +465,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static object Invoke(Component target, string methodName, object value)
+		internal static object Invoke(Component target, string methodName)
 		{
 			foreach (MethodInfo m in FindMethods(target.GetType(), methodName))
 			{

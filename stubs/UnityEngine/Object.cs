@@ -97,8 +97,6 @@ namespace UnityEngine
 
 		public Component AddComponent(string className) { return Engine.AddComponent(this, Engine.FindType(className)); }
 
-		public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
-
 		public T GetComponent<T>() where T : Component { return GetComponent(typeof(T)) as T; }
 
 		public Component GetComponent(Type type)
@@ -196,19 +194,16 @@ namespace UnityEngine
 	{
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.CancelInvokes(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			IEnumerator routine = Engine.Invoke(this, methodName, null) as IEnumerator;
+			IEnumerator routine = Engine.Invoke(this, methodName) as IEnumerator;
 			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
 		}
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component

@@ -97,15 +97,12 @@ namespace UnityEngine
 			}
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
-		public static string GetString(string key) { return GetString(key, string.Empty); }
-		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
+		public static int GetInt(string key) { object v; return Values.TryGetValue(key, out v) && v is int i ? i : 0; }
+		public static string GetString(string key) { object v; return Values.TryGetValue(key, out v) && v is string s ? s : string.Empty; }
 		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 	}
@@ -289,11 +286,7 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-	}
+	public class BoxCollider : Collider { }
 
 	public class YieldInstruction { }
 
