@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		class Timer { public float due; public long seq; public MonoBehaviour owner; public string method; public Action action; }
 
-		class Routine { public MonoBehaviour owner; public IEnumerator body; public string name; public object wait; public float resumeTime; public int frame; public bool done; }
+		class Routine { public MonoBehaviour owner; public IEnumerator body; public object wait; public float resumeTime; public int frame; public bool done; }
 
 		static readonly List<GameObject> sceneObjects = new List<GameObject>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -26,8 +26,6 @@ namespace UnityEngine
 
 		/// <summary>Where printed events go (sounds, URLs, analytics); standard output when null.</summary>
 		public static TextWriter Output;
-		/// <summary>Errors and exceptions logged by the game, as the Unity console would show them.</summary>
-		public static readonly List<string> Errors = new List<string>();
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool QuitRequested;
 
@@ -61,7 +59,6 @@ namespace UnityEngine
 			timers.Clear();
 			routines.Clear();
 			toDestroy.Clear();
-			Errors.Clear();
 			built = null;
 			QuitRequested = false;
 			Time.time = 0f;
@@ -368,9 +365,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
 		{
-			Routine r = new Routine { owner = owner, body = body, name = name };
+			Routine r = new Routine { owner = owner, body = body };
 			Step(r);
 			if (!r.done) routines.Add(r);
 			return new Coroutine();

@@ -195,12 +195,12 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.CancelInvokes(this, null); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
 		public Coroutine StartCoroutine(string methodName)
 		{
 			IEnumerator routine = Engine.Invoke(this, methodName) as IEnumerator;
-			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
+			return routine == null ? null : Engine.StartCoroutine(this, routine);
 		}
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }

@@ -201,11 +201,7 @@ namespace UnityEngine
 		public static void Log(object message) { Console.Error.WriteLine(message); }
 		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
 
-		public static void LogError(object message)
-		{
-			Engine.Errors.Add(message == null ? "null" : message.ToString());
-			Console.Error.WriteLine("error: " + message);
-		}
+		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
 
 		public static void LogException(Exception exception) { LogError(exception.ToString()); }
 	}
