@@ -95,7 +95,7 @@ public class MenuTests
 			PlayerPrefs.SetInt("CE1 CALCULATING_ACE 2 unlocked", 1);
 		});
 		s.Do("click GoToSelectClassCM; wait 2; click GoToSelectLevelCP; wait 2");
-		Assert.Equal("CP - As du calcul", s.Do("show").Split('\n').First(l => l.StartsWith("texts")).Substring(7).Split(" | ")[0]);
+		Assert.Contains("texts: CP - As du calcul |", s.Do("show"));
 		Assert.Equal(new[] { "10/10", "06/10" }, new[] { 1, 2 }.Select(l => LevelButton(l).GetComponentsInChildren<UILabel>().Last().text));
 		Assert.Equal("FontGold", LevelButton(1).GetComponentInChildren<UILabel>().font.name);
 		Assert.NotNull(LevelButton(1).transform.FindChild("GoldChest(Clone)"));
