@@ -6,12 +6,14 @@ using UnityEngine;
 // package enough different questions to draw ten without repeats.
 public static partial class Screens
 {
-	static QuestionInfo Q(QuestionType type, int occurrences, int minA = 0, int maxA = 0, int minB = 0, int maxB = 0)
+	// Bounds left out are 0..1: the generators that draw from their own ranges ignore them, and the repeat check
+	// compares an operand only when its min and max differ.
+	static QuestionInfo Q(QuestionType type, int occurrences, int minA = 0, int maxA = 1, int minB = 0, int maxB = 1)
 	{
 		return new QuestionInfo { type = type, occurrences = occurrences, minNumberA = minA, maxNumberA = maxA, minNumberB = minB, maxNumberB = maxB };
 	}
 
-	static readonly QuestionInfo[][][] levels =
+	public static readonly QuestionInfo[][][] levels =
 	{
 		new[]
 		{

@@ -399,9 +399,9 @@ public class QuestionPackage : MonoBehaviour
 						// before rerolling to keep one spoken sentence.
 						question.sounds.Clear();
 						question.GenerateAnswer();
-						// Restarts the scan after a reroll, and the j++ then resumes it at index
-						// 1, so the new draw is checked again against the list.
-						j = 0;
+						// Restarts the scan after a reroll: the j++ brings it back to index 0,
+						// so the new draw is checked again against the whole list.
+						j = -1;
 						
 					}
 					else if (question.answer == questions[j].answer)
@@ -413,9 +413,8 @@ public class QuestionPackage : MonoBehaviour
 							{
 								question.sounds.Clear();
 								question.GenerateAnswer();
-								// Here j jumps to Count minus i rather than back to the start, so
-								// only part of the list is checked again after this reroll.
-								j = questions.Count - i;
+								// The scan restarts, as after the reroll above.
+								j = -1;
 							}
 							
 						}
@@ -426,7 +425,7 @@ public class QuestionPackage : MonoBehaviour
 					{
 						question.sounds.Clear();
 						question.GenerateAnswer();
-						j=0;
+						j=-1;
 					}
 				}
 				

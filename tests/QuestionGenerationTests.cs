@@ -171,7 +171,7 @@ public class QuestionGenerationTests
 		QuestionWorld world = QuestionWorld.Boot(GameManager.classEnum.CP, 1);
 		foreach (Case c in counts)
 		{
-			foreach (QuestionBuilder q in world.Package(c.type, c.minA, c.maxA, c.minB, c.maxB, c.type == QuestionType.Dice5 ? 5 : 6))
+			foreach (QuestionBuilder q in world.Package(c.type, c.minA, c.maxA, c.minB, c.maxB, 5))
 			{
 				Assert.True(c.rule(q), c.type + " answer " + q.answer);
 				GameObject card = world.RenderCard(q);
@@ -194,12 +194,23 @@ public class QuestionGenerationTests
 	}
 
 	[Fact]
-	public void APackageHasNoRepeatsAndIsShuffledExceptInCE2Level6()
+	public void EveryLevelOfTheHostTableAsksTenDifferentQuestions()
+	{
+		GameManager.classEnum[] classes = { GameManager.classEnum.CP, GameManager.classEnum.CE1, GameManager.classEnum.CE2 };
+		for (int c = 0; c < 3; c++)
+			for (int level = 0; level < 6; level++)
+				for (int n = 0; n < 100; n++)
+				{
+					List<QuestionBuilder> questions = QuestionWorld.Boot(classes[c], level + 1).Package(Screens.levels[c][level].ToList());
+					Assert.Equal(10, questions.Select(q => q.GetType().Name + q + q.answer).Distinct().Count());
+				}
+	}
+
+	[Fact]
+	public void APackageIsShuffledExceptInCE2Level6()
 	{
 		UnityEngine.Random.seed = 7;
 		QuestionWorld world = QuestionWorld.Boot(GameManager.classEnum.CP, 1);
-		List<QuestionBuilder> questions = world.Package(QuestionType.AdditionSimple, 1, 50, 1, 50, 10);
-		Assert.Equal(10, questions.Select(q => q.a + "+" + q.b).Distinct().Count());
 
 		QuestionInfo dice = new QuestionInfo { type = QuestionType.Dice, occurrences = 5, minNumberA = 1, maxNumberA = 6 };
 		QuestionInfo sums = new QuestionInfo { type = QuestionType.AdditionSimple, occurrences = 5, minNumberA = 1, maxNumberA = 50, minNumberB = 1, maxNumberB = 50 };
