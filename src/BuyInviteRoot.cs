@@ -11,7 +11,7 @@ public class BuyInviteRoot : BaseRoot
         GameManager.instance.parentalAcces = GameManager.ParentalAccess.BUY;
         if (ScreenManager.instance.GetActiveScreens()[0].gameObject.GetComponent<MenuBackgroundRoot>())
         {
-            ScreenManager.instance.GetActiveScreens()[0].gameObject.GetComponent<MenuBackgroundRoot>().canBack = true;
+            ScreenManager.instance.GetActiveScreens()[0].gameObject.GetComponent<MenuBackgroundRoot>().canBack = false;
         }
         // The pop must come before the push so the lock replaces this invite instead of stacking
         // above it.

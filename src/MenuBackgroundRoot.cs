@@ -121,6 +121,7 @@ public class MenuBackgroundRoot : BaseRoot
 		GameManager.instance.parentalAcces = GameManager.ParentalAccess.WEBSITE;
 		if (ScreenManager.instance.GetActiveScreens().Count < 3) {
 			ScreenManager.instance.PushScreen("ParentalLock");
+			canBack = false;
 		}
 		GameManager.instance.parentalTarget = ScreenManager.instance.GetActiveScreens()[0].gameObject;
     }

@@ -171,7 +171,11 @@ public class MenuTests
 	[Fact]
 	public void ParentalLockGrantsMailAndWebsiteToATwoFingerSwipeOnly()
 	{
-		Session s = new Session(null, x => PlayerPrefs.SetInt("First Launch", 1));
+		Session s = new Session(null, x =>
+		{
+			PlayerPrefs.SetInt("First Launch", 1);
+			PlayerPrefs.SetInt("CP CALCULATING_ACE 3 unlocked", 1);
+		});
 		s.Do("click GoToInformations; wait 2; click OpenMail; wait 2");
 		Assert.Equal("ParentalLock", s.Top);
 		Assert.Contains("url: mailto:webcontact@publisher.example?subject=", s.Do("swipe; wait 1"));
@@ -185,6 +189,11 @@ public class MenuTests
 		s.Do("click OpenWebSite; wait 2; key Escape; wait 1");
 		Assert.Equal("Concerning", s.Top);
 		Assert.Contains("url: http://www.math-method.example/", s.Do("click OpenWebSite; wait 2; swipe; wait 1"));
+
+		s.Do("key Escape; wait 2; key Escape; wait 2; click GoToSelectClassCM; wait 2; click OpenWebSite; wait 1; key Escape; wait 2");
+		Assert.Equal(new[] { "MenuBackground", "SelectClass" }, s.Screens);
+		s.Do("click GoToSelectLevelCP; wait 2; click GoToLevel3; wait 2; click ConfirmBuy; wait 2; key Escape; wait 2");
+		Assert.Equal(new[] { "MenuBackground", "SelectLevel" }, s.Screens);
 	}
 
 	[Fact]
