@@ -133,9 +133,15 @@ public class MenuButton : MonoBehaviour {
 
     void Update()
     {
-        // Two screens means a pop-up sits above the game; back closes it.
+        // Two screens means a pop-up sits above the game; back closes it, as its close button
+        // does for the rules pop-up.
         if (Input.GetKeyDown(KeyCode.Escape) && ScreenManager.instance.GetActiveScreens().Count == 2)
         {
+            if (ScreenManager.instance.GetActiveScreens()[1].GetComponent<DifficultyScreenRoot>())
+            {
+                ScreenManager.instance.GetActiveScreens()[1].GetComponent<DifficultyScreenRoot>().ClosePopUp();
+                return;
+            }
             ScreenManager.instance.PopScreen();
         }
     }

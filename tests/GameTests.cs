@@ -248,6 +248,9 @@ public class GameTests
 		s.Do("click ClosePopUp; wait 1");
 		Assert.Equal(new[] { "Game" }, s.Screens);
 		Assert.Equal(1, GameManager.instance.level);
+		s.Do("click NextButton; wait 2; key Escape; wait 1");
+		Assert.Equal(new[] { "Game" }, s.Screens);
+		Assert.Equal(1, GameManager.instance.level);
 	}
 
 	[Fact]
