@@ -9,13 +9,14 @@ public class androidPriceGetter : PriceGetter
 	// Shop sets the price map and callbacks right after AddComponent, so the work starts here.
 	void Start()
 	{
-		GooglePlayHelper.onGoogleIABInitSuccess = InitSuccess;
-		GooglePlayHelper.onGoogleIABInitFail = InitFail;
+		GooglePlayHelper.onGoogleIABInitSuccess += InitSuccess;
+		GooglePlayHelper.onGoogleIABInitFail += InitFail;
 		GooglePlayHelper.Initialize();
 	}
 
 	void InitSuccess()
 	{
+		Unsubscribe();
 		string[] products = new string[0];
 		if (productPrices != null)
 		{
@@ -29,6 +30,7 @@ public class androidPriceGetter : PriceGetter
 
 	void InitFail(string error)
 	{
+		Unsubscribe();
 		if (OnFail != null)
 			OnFail(error);
 		Destroy(this);
@@ -58,6 +60,8 @@ public class androidPriceGetter : PriceGetter
 
 	void Unsubscribe()
 	{
+		GooglePlayHelper.onGoogleIABInitSuccess -= InitSuccess;
+		GooglePlayHelper.onGoogleIABInitFail -= InitFail;
 		GoogleIABManager.queryInventorySucceededEvent -= QuerySucceeded;
 		GoogleIABManager.queryInventoryFailedEvent -= QueryFailed;
 	}

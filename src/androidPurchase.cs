@@ -8,13 +8,14 @@ public class androidPurchase : Purchase
 	// Shop sets the product and callbacks right after AddComponent, so the work starts here.
 	void Start()
 	{
-		GooglePlayHelper.onGoogleIABInitSuccess = InitSuccess;
-		GooglePlayHelper.onGoogleIABInitFail = InitFail;
+		GooglePlayHelper.onGoogleIABInitSuccess += InitSuccess;
+		GooglePlayHelper.onGoogleIABInitFail += InitFail;
 		GooglePlayHelper.Initialize();
 	}
 
 	void InitSuccess()
 	{
+		Unsubscribe();
 		GoogleIABManager.purchaseSucceededEvent += PurchaseSucceeded;
 		GoogleIABManager.purchaseFailedEvent += PurchaseFailed;
 		GoogleIAB.purchaseProduct(productId);
@@ -22,6 +23,7 @@ public class androidPurchase : Purchase
 
 	void InitFail(string error)
 	{
+		Unsubscribe();
 		if (OnFail != null)
 			OnFail("billing_not_supported");
 		Destroy(this);
@@ -45,6 +47,8 @@ public class androidPurchase : Purchase
 
 	void Unsubscribe()
 	{
+		GooglePlayHelper.onGoogleIABInitSuccess -= InitSuccess;
+		GooglePlayHelper.onGoogleIABInitFail -= InitFail;
 		GoogleIABManager.purchaseSucceededEvent -= PurchaseSucceeded;
 		GoogleIABManager.purchaseFailedEvent -= PurchaseFailed;
 	}

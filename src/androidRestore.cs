@@ -11,13 +11,14 @@ public class androidRestore : Restore
 	// Shop sets the products and callbacks right after AddComponent, so the work starts here.
 	void Start()
 	{
-		GooglePlayHelper.onGoogleIABInitSuccess = InitSuccess;
-		GooglePlayHelper.onGoogleIABInitFail = InitFail;
+		GooglePlayHelper.onGoogleIABInitSuccess += InitSuccess;
+		GooglePlayHelper.onGoogleIABInitFail += InitFail;
 		GooglePlayHelper.Initialize();
 	}
 
 	void InitSuccess()
 	{
+		Unsubscribe();
 		GoogleIABManager.queryInventorySucceededEvent += QuerySucceeded;
 		GoogleIABManager.queryInventoryFailedEvent += QueryFailed;
 		GoogleIAB.queryInventory(products != null ? products : new string[0]);
@@ -25,6 +26,7 @@ public class androidRestore : Restore
 
 	void InitFail(string error)
 	{
+		Unsubscribe();
 		if (OnFail != null)
 			OnFail("billing_not_supported");
 		Destroy(this);
@@ -71,6 +73,8 @@ public class androidRestore : Restore
 
 	void Unsubscribe()
 	{
+		GooglePlayHelper.onGoogleIABInitSuccess -= InitSuccess;
+		GooglePlayHelper.onGoogleIABInitFail -= InitFail;
 		GoogleIABManager.queryInventorySucceededEvent -= QuerySucceeded;
 		GoogleIABManager.queryInventoryFailedEvent -= QueryFailed;
 	}

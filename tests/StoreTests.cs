@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +35,20 @@ public class StoreTests
 		Assert.True(Top().HasFocus());
 		Assert.Equal(0, PlayerPrefs.GetInt("Purchased"));
 		Assert.Equal("BuyInvite", Session.Find("GoToLevel3").GetComponent<UIButtonMessage>().functionName);
+	}
+
+	[Fact]
+	public void PurchaseMadeWhileTheStartUpPriceRequestWaitsForBillingIsAskedOnceAndBothAnswer()
+	{
+		Session s = new Session(null, x => PlayerPrefs.SetInt("First Launch", 1));
+		// Billing as at launch, before its first answer.
+		typeof(GooglePlayHelper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		MenuBackgroundRoot background = Object.FindObjectOfType(typeof(MenuBackgroundRoot)) as MenuBackgroundRoot;
+		background.SendMessage("UpdatePrices");
+		string printed = s.Do("click BuyItemClicked; wait 1; swipe; wait 6");
+		Assert.Single(Regex.Matches(printed, "store: purchase of"));
+		Assert.True(background.HasFocus());
+		Assert.True(Top().HasFocus());
 	}
 
 	[Fact]
