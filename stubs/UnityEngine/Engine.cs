@@ -356,7 +356,7 @@ namespace UnityEngine
 			foreach (Timer t in due)
 			{
 				if (!timers.Remove(t)) continue;
-				if (t.owner == null)
+				if ((object)t.owner == null)
 				{
 					try { t.action(); } catch (Exception e) { Debug.LogException(e); }
 				}
