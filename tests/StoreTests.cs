@@ -44,7 +44,7 @@ public class StoreTests
 		// Billing as at launch, before its first answer.
 		typeof(GooglePlayHelper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		MenuBackgroundRoot background = Object.FindObjectOfType(typeof(MenuBackgroundRoot)) as MenuBackgroundRoot;
-		background.SendMessage("UpdatePrices");
+		background.gameObject.SendMessage("UpdatePrices");
 		string printed = s.Do("click BuyItemClicked; wait 1; swipe; wait 6");
 		Assert.Single(Regex.Matches(printed, "store: purchase of"));
 		Assert.True(background.HasFocus());

@@ -22,21 +22,4 @@ public class TweenPosition : UITweener
 	{
 		position = from * (1f - factor) + to * factor;
 	}
-
-	/// <summary>
-	/// Tweens from the current position to pos; zero or less duration jumps there at once.
-	/// </summary>
-	static public TweenPosition Begin (GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
-		comp.from = comp.position;
-		comp.to = pos;
-
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
 }

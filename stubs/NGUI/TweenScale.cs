@@ -22,21 +22,4 @@ public class TweenScale : UITweener
 	{
 		scale = from * (1f - factor) + to * factor;
 	}
-
-	/// <summary>
-	/// Tweens from the current scale to the given one; zero or less duration jumps there at once.
-	/// </summary>
-	static public TweenScale Begin (GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
-		comp.from = comp.scale;
-		comp.to = scale;
-
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
 }

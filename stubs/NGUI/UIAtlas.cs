@@ -8,7 +8,6 @@ public class UIAtlas : MonoBehaviour
 	public class Sprite
 	{
 		public string name;
-		public Rect outer;
 		public Rect inner;
 	}
 

@@ -1,13 +1,8 @@
-// Stand-in for NGUI's UICheckbox: an on/off state toggled by clicks, shown by a check sprite and reported to a receiver.
+// Stand-in for NGUI's UICheckbox: an on/off state toggled by clicks and reported to a receiver.
 using UnityEngine;
 
 public class UICheckbox : MonoBehaviour
 {
-	/// <summary>
-	/// Shown (alpha 1) when checked, hidden (alpha 0) when not; may be left empty.
-	/// </summary>
-	public UISprite checkSprite;
-
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
 
@@ -26,7 +21,6 @@ public class UICheckbox : MonoBehaviour
 		{
 			if (mChecked == value) return;
 			mChecked = value;
-			UpdateSprite();
 
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 			{
@@ -35,18 +29,8 @@ public class UICheckbox : MonoBehaviour
 		}
 	}
 
-	void Start ()
-	{
-		UpdateSprite();
-	}
-
 	void OnClick ()
 	{
 		if (enabled) isChecked = !isChecked;
-	}
-
-	void UpdateSprite ()
-	{
-		if (checkSprite != null) checkSprite.alpha = mChecked ? 1f : 0f;
 	}
 }

@@ -7,7 +7,6 @@ public class UIRoot : MonoBehaviour
 	{
 		PixelPerfect,
 		FixedSize,
-		FixedSizeOnMobiles,
 	}
 
 	public Scaling scalingStyle = Scaling.PixelPerfect;

@@ -68,13 +68,6 @@ public class UISprite : UIWidget
 
 public class UISlicedSprite : UISprite
 {
-	public override Type type
-	{
-		get
-		{
-			return Type.Sliced;
-		}
-	}
 }
 
 public class UIFilledSprite : UISprite
@@ -83,12 +76,4 @@ public class UIFilledSprite : UISprite
 	/// How much of the sprite is shown, from 0 to 1.
 	/// </summary>
 	public float fillAmount = 1f;
-
-	public override Type type
-	{
-		get
-		{
-			return Type.Filled;
-		}
-	}
 }

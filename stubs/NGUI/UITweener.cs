@@ -6,9 +6,6 @@ public abstract class UITweener : MonoBehaviour
 	public enum Method
 	{
 		Linear,
-		EaseIn,
-		EaseOut,
-		EaseInOut,
 	}
 
 	public delegate void OnFinished (UITweener tween);
@@ -105,23 +102,7 @@ public abstract class UITweener : MonoBehaviour
 	/// </summary>
 	public void Sample (float factor, bool isFinished)
 	{
-		float val = Mathf.Clamp01(factor);
-
-		if (method == Method.EaseIn)
-		{
-			val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-		}
-		else if (method == Method.EaseOut)
-		{
-			val = Mathf.Sin(0.5f * Mathf.PI * val);
-		}
-		else if (method == Method.EaseInOut)
-		{
-			float pi2 = Mathf.PI * 2f;
-			val = val - Mathf.Sin(val * pi2) / pi2;
-		}
-
-		OnUpdate(val, isFinished);
+		OnUpdate(Mathf.Clamp01(factor), isFinished);
 	}
 
 	/// <summary>

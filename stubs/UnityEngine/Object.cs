@@ -161,11 +161,8 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public T GetComponent<T>() where T : Component { return mGameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return mGameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return mGameObject.GetComponentsInChildren<T>(); }
 
-		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
