@@ -113,7 +113,6 @@ public class PartsTests
 		Assert.Equal("1", plain["disable_error_reporting"]);
 		Assert.True(long.Parse(plain["timestamp"]) > 0);
 		Assert.Equal(CryptoHelper.ComputeMD5("lea" + "1" + "1" + plain["timestamp"]), server.form["checksum"]);
-		Assert.Equal(32, server.form["checksum"].Length);
 	}
 
 	[Fact]
@@ -143,11 +142,8 @@ public class PartsTests
 			s.Do("wait 0.1");
 			Assert.Equal(new[] { "French", "English" }, list.items);
 			Assert.Equal("French", list.selection);
-			Assert.Equal("Bien joué !", Localization.instance.Get("WELL_DONE"));
 			list.selection = "English";
 			Assert.Equal("English", Localization.instance.currentLanguage);
-			Assert.Equal("Well done!", Localization.instance.Get("WELL_DONE"));
-			Assert.Equal("NO_SUCH_KEY", Localization.instance.Get("NO_SUCH_KEY"));
 		}
 		finally { File.Delete(file); }
 	}

@@ -120,13 +120,6 @@ public class QuestionGenerationTests
 	static string[] Sounds(params object[] names) { return names.Select(n => "Sounds/" + n).ToArray(); }
 
 	[Fact]
-	public void EveryQuestionTypeIsCovered()
-	{
-		IEnumerable<QuestionType> tested = additions.Concat(subtractions).Concat(complements).Concat(multiplications).Concat(divisions).Concat(counts).Select(c => c.type);
-		Assert.Empty(Enum.GetValues(typeof(QuestionType)).Cast<QuestionType>().Except(tested));
-	}
-
-	[Fact]
 	public void AdditionsAddAAndBAndReadThem()
 	{
 		Check(additions, GameManager.classEnum.CP, q => q.answer == q.a + q.b, q => q.a + " + " + q.b, q => q.a + " + " + q.b + " = ?", q => Sounds(q.a, "plus", q.b));

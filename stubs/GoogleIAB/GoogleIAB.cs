@@ -1,24 +1,14 @@
-// Stand-in for the Google Play In-App Billing plug-in: a plain store that answers after answerDelay, never paid or owned unless a test says so.
+// Stand-in for the Google Play In-App Billing plug-in: a plain store that answers after 2 s of game time, never paid or owned unless a test says so.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 public static class GoogleIAB
 {
-	// Seconds of game time before each answer, from BILLING_ANSWER_DELAY (default 2).
-	public static float answerDelay = ReadAnswerDelay();
+	// Seconds of game time before each answer.
+	const float answerDelay = 2f;
 
 	static bool answerPaid;
 	static readonly List<string> owned = new List<string>();
-
-	static float ReadAnswerDelay()
-	{
-		float delay;
-		string text = Environment.GetEnvironmentVariable("BILLING_ANSWER_DELAY");
-		if (text != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out delay) && delay >= 0f)
-			return delay;
-		return 2f;
-	}
 
 	// Billing is always supported.
 	public static void init(string publicKey)
