@@ -35,12 +35,9 @@ public class CardTween : MonoBehaviour
 		SetScaleX(0.0f);
 
 		//Middle : the card goes just in front of the background
-		if (bg != null)
-		{
-			Vector3 pos = transform.localPosition;
-			pos.z = bg.transform.localPosition.z - 1.0f;
-			transform.localPosition = pos;
-		}
+		Vector3 pos = transform.localPosition;
+		pos.z = bg.transform.localPosition.z - 1.0f;
+		transform.localPosition = pos;
 
 		//Second half : the card opens again
 		elapsed = 0.0f;
@@ -56,9 +53,7 @@ public class CardTween : MonoBehaviour
 	//Part of a half turn done, from 0 to 1
 	float Progress(float elapsed)
 	{
-		if (timeToRotate <= 0.0f || elapsed >= timeToRotate)
-			return 1.0f;
-		return elapsed / timeToRotate;
+		return Mathf.Clamp01(elapsed / timeToRotate);
 	}
 
 	void SetScaleX(float x)

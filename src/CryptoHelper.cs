@@ -9,27 +9,21 @@ public static class CryptoHelper
 {
 	public static string EncodeString(string text)
 	{
-		return Convert.ToBase64String(Encoding.UTF8.GetBytes(text ?? string.Empty));
+		return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
 	}
 
-	/// <summary>
-	/// Returns null when the text is not Base64.
-	/// </summary>
 	public static string DecodeString(string text)
 	{
-		try
-		{
-			return Encoding.UTF8.GetString(Convert.FromBase64String(text ?? string.Empty));
-		}
-		catch (FormatException)
-		{
-			return null;
-		}
+		return Encoding.UTF8.GetString(Convert.FromBase64String(text));
 	}
 
 	//Lowercase hex MD5 of the UTF-8 text
 	public static string ComputeMD5(string text)
 	{
-		return Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(text ?? string.Empty)));
+		byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(text));
+		string hex = string.Empty;
+		for (int i = 0; i < hash.Length; i++)
+			hex += hash[i].ToString("x2");
+		return hex;
 	}
 }

@@ -17,12 +17,8 @@ public class androidPriceGetter : PriceGetter
 	void InitSuccess()
 	{
 		Unsubscribe();
-		string[] products = new string[0];
-		if (productPrices != null)
-		{
-			products = new string[productPrices.Keys.Count];
-			productPrices.Keys.CopyTo(products, 0);
-		}
+		string[] products = new string[productPrices.Keys.Count];
+		productPrices.Keys.CopyTo(products, 0);
 		GoogleIABManager.queryInventorySucceededEvent += QuerySucceeded;
 		GoogleIABManager.queryInventoryFailedEvent += QueryFailed;
 		GoogleIAB.queryInventory(products);
@@ -40,11 +36,8 @@ public class androidPriceGetter : PriceGetter
 	void QuerySucceeded(List<string> owned, Dictionary<string, string> prices)
 	{
 		Unsubscribe();
-		if (productPrices != null && prices != null)
-		{
-			foreach (KeyValuePair<string, string> price in prices)
-				productPrices[price.Key] = price.Value;
-		}
+		foreach (KeyValuePair<string, string> price in prices)
+			productPrices[price.Key] = price.Value;
 		if (OnSuccess != null)
 			OnSuccess();
 		Destroy(this);

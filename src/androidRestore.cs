@@ -21,7 +21,7 @@ public class androidRestore : Restore
 		Unsubscribe();
 		GoogleIABManager.queryInventorySucceededEvent += QuerySucceeded;
 		GoogleIABManager.queryInventoryFailedEvent += QueryFailed;
-		GoogleIAB.queryInventory(products != null ? products : new string[0]);
+		GoogleIAB.queryInventory(products);
 	}
 
 	void InitFail(string error)
@@ -37,13 +37,10 @@ public class androidRestore : Restore
 	{
 		Unsubscribe();
 		List<string> restored = new List<string>();
-		if (products != null && owned != null)
+		foreach (string id in products)
 		{
-			foreach (string id in products)
-			{
-				if (owned.Contains(id) && !restored.Contains(id))
-					restored.Add(id);
-			}
+			if (owned.Contains(id))
+				restored.Add(id);
 		}
 
 		if (restored.Count > 0)

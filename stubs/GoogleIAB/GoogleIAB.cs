@@ -38,13 +38,10 @@ public static class GoogleIAB
 	public static void queryInventory(string[] productIds)
 	{
 		List<string> ownedIds = new List<string>();
-		if (productIds != null)
+		foreach (string id in productIds)
 		{
-			foreach (string id in productIds)
-			{
-				if (owned.Contains(id) && !ownedIds.Contains(id))
-					ownedIds.Add(id);
-			}
+			if (owned.Contains(id))
+				ownedIds.Add(id);
 		}
 		UnityEngine.Engine.After(answerDelay, () =>
 		{

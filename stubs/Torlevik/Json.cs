@@ -1,6 +1,5 @@
 // Stand-in for the Torlevik JSON plug-in (MiniJSON style), handing on to System.Text.Json.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text.Json;
 
 namespace Torlevik
@@ -8,20 +7,11 @@ namespace Torlevik
 	public static class Json
 	{
 		// Objects as Dictionary<string, object>, arrays as List<object>, integral numbers as long,
-		// other numbers as double; invalid JSON gives null.
+		// other numbers as double.
 		public static object Deserialize(string json)
 		{
-			if (json == null)
-				return null;
-			try
-			{
-				using (JsonDocument document = JsonDocument.Parse(json))
-					return Convert(document.RootElement);
-			}
-			catch (JsonException)
-			{
-				return null;
-			}
+			using (JsonDocument document = JsonDocument.Parse(json))
+				return Convert(document.RootElement);
 		}
 
 		static object Convert(JsonElement element)
@@ -42,11 +32,7 @@ namespace Torlevik
 					long integral;
 					if (element.TryGetInt64(out integral))
 						return integral;
-					double number;
-					if (element.TryGetDouble(out number))
-						return number;
-					// Too large for a finite double
-					return double.Parse(element.GetRawText(), CultureInfo.InvariantCulture);
+					return element.GetDouble();
 				case JsonValueKind.String:
 					return element.GetString();
 				case JsonValueKind.True:
