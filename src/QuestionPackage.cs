@@ -382,8 +382,11 @@ public class QuestionPackage : MonoBehaviour
 				// every earlier question.
 				QuestionBuilder question = CreateQuestion(info);
 				question.GenerateAnswer();
+				// A draw is rerolled at most 100 times, so an entry that asks for more questions than
+				// its range holds keeps a repeat instead of looping forever.
+				int rerolls = 0;
 				
-				for (int j = 0; j < questions.Count; j++)
+				for (int j = 0; j < questions.Count && rerolls < 100; j++)
 				{
 					Debug.Log(question.GetType());
 					// A repeat counts only on operands whose range is wider than a single value;
@@ -402,6 +405,7 @@ public class QuestionPackage : MonoBehaviour
 						// Restarts the scan after a reroll: the j++ brings it back to index 0,
 						// so the new draw is checked again against the whole list.
 						j = -1;
+						rerolls++;
 						
 					}
 					else if (question.answer == questions[j].answer)
@@ -415,6 +419,7 @@ public class QuestionPackage : MonoBehaviour
 								question.GenerateAnswer();
 								// The scan restarts, as after the reroll above.
 								j = -1;
+								rerolls++;
 							}
 							
 						}
@@ -426,6 +431,7 @@ public class QuestionPackage : MonoBehaviour
 						question.sounds.Clear();
 						question.GenerateAnswer();
 						j=-1;
+						rerolls++;
 					}
 				}
 				

@@ -184,6 +184,11 @@ public class QuestionGenerationTests
 				Assert.Equal(Sounds(clip), Clips(q));
 			}
 		}
+
+		// Six fingers from five answers: the package ends, with one repeat.
+		System.Threading.Tasks.Task<List<QuestionBuilder>> six = System.Threading.Tasks.Task.Run(() => world.Package(QuestionType.Finger, 1, 5, 0, 0, 6));
+		Assert.True(six.Wait(10000), "six fingers never ended");
+		Assert.Equal(5, six.Result.Select(q => q.answer).Distinct().Count());
 	}
 
 	[Fact]
