@@ -188,7 +188,7 @@ public static partial class Screens
 			Label(key.transform, "Digit", i.ToString());
 		}
 		GameObject validate = Button(pad.transform, game, "SubmitAnswer");
-		validate.AddComponent<NumPad>();
+		validate.AddComponent<NumPad>().answerLabel = gl.answerLabel;
 		Label(validate.transform, "Text", "Valider");
 		gl.validateButton = validate.AddComponent<UIImageButton>();
 		Button(pad.transform, game, "EraseAnswer");

@@ -15,7 +15,7 @@ public class NumPad : MonoBehaviour {
 
 		if (isDown) {
 			//Play only if button already pushed or value pressed
-			if(this.GetComponentInChildren<UILabel>().text!="Valider" || (this.GetComponentInChildren<UILabel>().text!="Valider" && answerLabel.text==string.Empty && !this.gameObject.transform.parent.gameObject.GetComponent<AudioSource>().isPlaying))
+			if(this.GetComponentInChildren<UILabel>().text!="Valider" || (this.GetComponentInChildren<UILabel>().text=="Valider" && answerLabel.text==string.Empty && !this.gameObject.transform.parent.gameObject.GetComponent<AudioSource>().isPlaying))
 			{
 				this.gameObject.transform.parent.gameObject.GetComponent<AudioSource>().Play();
 			}
@@ -30,8 +30,8 @@ public class NumPad : MonoBehaviour {
 			GetComponentInChildren<UILabel>().transform.localPosition = new Vector2(before.x, before.y+15);
 			//normalizing text color
 			GetComponentInChildren<UILabel>().color = Color.white;
-			//modify answerLabel only if the pad is enable and if the label don't contain two numbers
-			if (answerLabel != null && GameManager.instance.isPadActive && answerLabel.text.Length<4) {
+			//modify answerLabel only if the pad is enable, the key is not Valider and if the label don't contain two numbers
+			if (answerLabel != null && GameManager.instance.isPadActive && answerLabel.text.Length<4 && GetComponentInChildren<UILabel>().text!="Valider") {
 				answerLabel.text += GetComponentInChildren<UILabel>().text;
 			}
 		}
