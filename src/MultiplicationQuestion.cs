@@ -219,8 +219,8 @@ public class MultiplicationQuestion : QuestionBuilder {
 			    b = Random.Range(1, 99);
 		    else
 		    {
-			    // Range(1, 2) always returns 1, so b is always 10 on this path.
-			    b = UnityEngine.Random.Range(1, 2);
+			    // Range(1, 3) gives 1 or 2, so b is 10 or 100 on this path.
+			    b = UnityEngine.Random.Range(1, 3);
 			    if (b == 1)
 				    b = 10;
 			    else

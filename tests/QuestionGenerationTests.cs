@@ -93,7 +93,7 @@ public class QuestionGenerationTests
 		C(QuestionType.MultiplicationAxB, 2, 10, 2, 10, q => q.answer == q.a * q.b),
 		C(QuestionType.MultiplicationAxB_liste, 0, 0, 0, 0, q => q.answer == q.a * q.b && (list10.Contains(q.a) || list10.Contains(q.b))),
 		C(QuestionType.MultiplicationAxB_CE2_J4, 0, 0, 0, 0, q => q.answer == q.a * q.b && (tables2458.Contains(q.a) || tables2458.Contains(q.b))),
-		C(QuestionType.MultiplicationAB10_100_Inf1000, 0, 0, 0, 0, q => q.answer == q.a * q.b && (q.a == 10 || q.b == 10)),
+		C(QuestionType.MultiplicationAB10_100_Inf1000, 0, 0, 0, 0, q => q.answer == q.a * q.b && (q.a == 10 || q.b == 10 || q.b == 100)),
 		C(QuestionType.Multiplication_CE2J5, 0, 0, 0, 0, q => q.answer == q.a * q.b && !tables2458.Contains(q.a) && !tables2458.Contains(q.b)),
 	};
 
@@ -141,6 +141,10 @@ public class QuestionGenerationTests
 	public void MultiplicationsDoublesHalvesAndCountsAreRightAndReadEvenInCE2()
 	{
 		Check(multiplications, GameManager.classEnum.CE2, q => true, MultiplicationCard, MultiplicationBoard, MultiplicationClips);
+
+		// Products by 100 come as well as products by 10.
+		QuestionWorld world = QuestionWorld.Boot(GameManager.classEnum.CE2, 6);
+		Assert.Contains(100, Enumerable.Range(0, 5).SelectMany(n => world.Package(QuestionType.MultiplicationAB10_100_Inf1000, 0, 0, 0, 0, 10)).Select(q => q.b));
 	}
 
 	[Fact]
