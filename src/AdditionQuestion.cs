@@ -129,7 +129,7 @@ public class AdditionQuestion : QuestionBuilder {
         if (atype == TypeAddition.BCentaineEntiere_A2chiffre_TotalInf1000) 
         {
             a = Random.Range(minNumber, maxNumber);
-            b = Random.Range(minB / 10, (maxB + a < 1000 ? maxB / 10 : (1000 - a) / 10)) * 10;
+            b = Random.Range(minB / 100, (maxB + a < 1000 ? maxB / 100 : (1000 - a) / 100)) * 100;
             answer = a + b; 
         }
         else

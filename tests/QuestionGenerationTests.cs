@@ -36,7 +36,7 @@ public class QuestionGenerationTests
 		C(QuestionType.AdditionDizaineEntiereInf100, 10, 50, 10, 50, q => q.a % 10 == 0 && q.b % 10 == 0 && q.answer < 100),
 		C(QuestionType.AdditionDizaineCentaineEntiere, 0, 0, 0, 0, q => (q.a < 100 && q.b < 100 && q.a % 10 == 0 && q.b % 10 == 0) || (q.a % 100 == 0 && q.b % 100 == 0 && q.answer < 1000)),
 		C(QuestionType.AdditionBDizaineEntiereInf100, 10, 90, 10, 50, q => q.b % 10 == 0 && q.answer < 100),
-		C(QuestionType.AdditionBCentaineEntiereTotalInf1000, 100, 900, 100, 500, q => q.b % 10 == 0 && q.answer < 1000),
+		C(QuestionType.AdditionBCentaineEntiereTotalInf1000, 100, 900, 100, 500, q => q.b % 100 == 0 && q.answer < 1000),
 		C(QuestionType.AdditionDizaineCentaineSuperieure, 0, 0, 0, 0, q => q.b > 0 && q.answer % 10 == 0),
 		C(QuestionType.AdditionAvecRetenue, 0, 0, 0, 0, q => q.a < 100 ? q.b < 9 : q.b % 10 == 0),
 	};
