@@ -118,7 +118,7 @@ public class ScreenManager : MonoBehaviour {
 	// Fades out the new screen before removing it
 	protected void FadeOut ( GameObject screen)
 	{
-		if ( fadeInDuration > 0.0f)
+		if ( fadeOutDuration > 0.0f)
 		{
 			UIPanel[] panels = screen.GetComponentsInChildren<UIPanel>();
 			foreach (UIPanel panel in panels)			
