@@ -76,10 +76,10 @@ public class PhpHelper : MonoBehaviour
       string decodedText = CryptoHelper.DecodeString(hs_post.text);
       Dictionary<string, object> output = Torlevik.Json.Deserialize(decodedText) as Dictionary<string, object>;
       
-      // If 'error' property exists on output --> there is an error
-      if(output.ContainsKey("error"))
+      // If the output is no JSON object, or 'error' property exists on it --> there is an error
+      if(output == null || output.ContainsKey("error"))
       {
-        error = output["error"] as string;
+        error = output == null ? decodedText : output["error"] as string;
         if(onRequestFail != null)
         {
           onRequestFail(this);
