@@ -25,7 +25,7 @@ public class QuestionGenerationTests
 	}
 
 	static readonly int[] tables2458 = { 2, 4, 5, 8 };
-	static readonly int[] list10 = { 10, 20, 50 };
+	static readonly int[] list10 = { 10, 20, 50, 100 };
 
 	static readonly Case[] additions =
 	{
