@@ -31,7 +31,7 @@ public static partial class Screens
 			new[] { Q(QuestionType.MultiplicationAxB, 4, 2, 10, 2, 10), Q(QuestionType.MultiplicationCombiendefois, 3, 2, 10, 2, 10), Q(QuestionType.SoustractionTotalInf20, 3, 1, 20, 12, 20) },
 			new[] { Q(QuestionType.Soustraction_CE1J4, 5), Q(QuestionType.Complement_CE1J4, 5) },
 			new[] { Q(QuestionType.ComplementDizaineEntiere, 3, 10, 90, 30, 100), Q(QuestionType.ComplementEcart9, 3, 0, 0, 20, 90), Q(QuestionType.SoustractionBDizaineEntiere_AInf100, 2, 10, 90, 20, 99), Q(QuestionType.MultiplicationCombiendefois10, 2, 1, 10) },
-			new[] { Q(QuestionType.AdditionDizaineCentaineEntiere, 3), Q(QuestionType.ComplementMemeUnite, 3, 10, 90, 30), Q(QuestionType.DoubleListe, 2), Q(QuestionType.MoitieListe, 2) },
+			new[] { Q(QuestionType.AdditionDizaineCentaineEntiere, 3), Q(QuestionType.ComplementMemeUnite, 3, 10, 90, 30, 90), Q(QuestionType.DoubleListe, 2), Q(QuestionType.MoitieListe, 2) },
 		},
 		new[]
 		{

@@ -212,8 +212,7 @@ public class QuestionPackage : MonoBehaviour
 			}
 			case QuestionType.ComplementMemeUnite:
 			{
-				// This case alone passes maxNumberA as the upper bound for B.
-				question = new ComplementQuestion(info.minNumberB, info.maxNumberA, TypeComplement.MemeUnite);
+				question = new ComplementQuestion(info.minNumberB, info.maxNumberB, TypeComplement.MemeUnite);
 				break;
 			}
 			case QuestionType.ComplementDizaineCentaine:

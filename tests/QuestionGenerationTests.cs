@@ -67,7 +67,7 @@ public class QuestionGenerationTests
 		C(QuestionType.ComplementDizaineEntiere_Bmoins10InfA, 0, 0, 20, 90, q => q.b % 10 == 0 && q.answer >= 2 && q.answer <= 9),
 		C(QuestionType.ComplementDizaineEntiere, 10, 90, 30, 100, q => q.a % 10 == 0 && q.b % 10 == 0 && q.answer >= 20),
 		C(QuestionType.ComplementEcart9, 0, 0, 20, 90, q => q.b % 10 == 0 && q.answer >= 1 && q.answer <= 9),
-		C(QuestionType.ComplementMemeUnite, 10, 90, 30, 0, q => q.a % 10 == q.b % 10 && q.answer >= 20),
+		C(QuestionType.ComplementMemeUnite, 10, 90, 30, 90, q => q.a % 10 == q.b % 10 && q.answer >= 20),
 		C(QuestionType.ComplementDizaineCentaine, 0, 0, 0, 0, q => q.b % 10 == 0 && q.answer > 0),
 		C(QuestionType.ComplementAvecRetenue, 0, 0, 0, 0, q => q.b < 100 ? q.a < 9 : q.a % 10 == 0),
 		C(QuestionType.ComplementEcart10_Multiple10, 0, 0, 100, 200, q => q.a % 10 == 0 || q.a >= 90),
