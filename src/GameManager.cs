@@ -69,7 +69,7 @@ public class GameManager : MonoBehaviour
 					//juste au cas où, préserver le singleton lors des chargements de scène
 					DontDestroyOnLoad ( gameManager );
 					//set le membre statique
-					_gameManagerInstance = gameManager.AddComponent<GameManager>() as GameManager;
+					_gameManagerInstance = gameManager.AddComponent<GameManager>();
 				}
 			}
 			//renvoyer l'instance déjà existante

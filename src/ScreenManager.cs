@@ -38,7 +38,7 @@ public class ScreenManager : MonoBehaviour {
 					GameObject screenManager = new GameObject( "_ScreenManager" );
 					DontDestroyOnLoad ( screenManager );
 					
-					_screenManagerInstance = screenManager.AddComponent<ScreenManager>() as ScreenManager;
+					_screenManagerInstance = screenManager.AddComponent<ScreenManager>();
 				}
 			}
 			
@@ -53,7 +53,7 @@ public class ScreenManager : MonoBehaviour {
 	{
 		// Height over width, e.g. 1136x640 gives 1.775 (tall phone) and 1024x768 gives 1.333
 		// (tablet). A ratio of exactly 1.5 activates neither object.
-		float screenRatio = (float)(Screen.height / (float)Screen.width);
+		float screenRatio = Screen.height / (float)Screen.width;
 		//iPhone
 		if (screenRatio > 1.5f)
 		{
@@ -180,7 +180,7 @@ public class ScreenManager : MonoBehaviour {
 
 	void AdaptScreenToResolution(GameObject screen)
 	{
-		float screenRatio = (float)(Screen.height / (float)Screen.width);
+		float screenRatio = Screen.height / (float)Screen.width;
 		screen.GetComponent<UIRoot>().scalingStyle = UIRoot.Scaling.FixedSize;
 
 		//iPhone

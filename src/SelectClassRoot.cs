@@ -28,7 +28,7 @@ public class SelectClassRoot : BaseRoot
 		if (success) // Display the badge
 		{
 			GameObject badge;
-			if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE)
+			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE)
 			{
 				badge = Instantiate(GoldChest) as GameObject;
 				badge.transform.parent = button_CP.transform;
@@ -53,7 +53,7 @@ public class SelectClassRoot : BaseRoot
 		if (success) // Display the badge
 		{
 			GameObject badge;
-			if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE)
+			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE)
 			{
 				badge = Instantiate(GoldChest) as GameObject;
 				badge.transform.parent = button_CE1.transform;
@@ -78,7 +78,7 @@ public class SelectClassRoot : BaseRoot
 		if (success) // Display the badge
 		{
 			GameObject badge;
-			if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE)
+			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE)
 			{
 				badge = Instantiate(GoldChest) as GameObject;
 				badge.transform.parent = button_CE2.transform;
@@ -106,7 +106,7 @@ public class SelectClassRoot : BaseRoot
 	{
 		if (GameObject.Find("QuitPopUp(Clone)") == null)
 		{
-			if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE) GameManager.instance.questions_packages = classPacks_CalculatingAce[0];
+			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE) GameManager.instance.questions_packages = classPacks_CalculatingAce[0];
 			else GameManager.instance.questions_packages = classPacks_LightSpeed[0];
 			GameManager.instance.classLevel = GameManager.classEnum.CP;
 			SoundManager.instance.StopSounds();
@@ -120,7 +120,7 @@ public class SelectClassRoot : BaseRoot
 	{
 		if (GameObject.Find("QuitPopUp(Clone)") == null)
 		{
-			if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE) GameManager.instance.questions_packages = classPacks_CalculatingAce[1];
+			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE) GameManager.instance.questions_packages = classPacks_CalculatingAce[1];
 			else GameManager.instance.questions_packages = classPacks_LightSpeed[1];
 			GameManager.instance.classLevel = GameManager.classEnum.CE1;
 			SoundManager.instance.StopSounds();
@@ -134,7 +134,7 @@ public class SelectClassRoot : BaseRoot
 	{
 		if (GameObject.Find("QuitPopUp(Clone)") == null)
 		{
-			if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE) GameManager.instance.questions_packages = classPacks_CalculatingAce[2];
+			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE) GameManager.instance.questions_packages = classPacks_CalculatingAce[2];
 			else GameManager.instance.questions_packages = classPacks_LightSpeed[2];
 			GameManager.instance.classLevel = GameManager.classEnum.CE2;
 			SoundManager.instance.StopSounds();

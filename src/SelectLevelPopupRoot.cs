@@ -11,7 +11,7 @@ public class SelectLevelPopupRoot : BaseRoot
 		base.Start();
 		b_init.GetComponent<UIAnchor>().widgetContainer = ScreenManager.instance.GetActiveScreens()[0].gameObject.GetComponent<MenuBackgroundRoot>().capMathLogo.GetComponent<UISprite>();
 
-		if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE) label.text = GameManager.instance.classLevel.ToString() + " - " + Localization.instance.Get("CALCUL_ACE_TITLE");
+		if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE) label.text = GameManager.instance.classLevel.ToString() + " - " + Localization.instance.Get("CALCUL_ACE_TITLE");
 		else label.text = GameManager.instance.classLevel.ToString() + " - " + Localization.instance.Get("LIGHT_SPEED_TITLE");
 	}
 

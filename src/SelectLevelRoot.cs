@@ -53,7 +53,7 @@ public class SelectLevelRoot : BaseRoot
 				label.text = ((score<10)?"0"+score:"10")+"/10";
 				label.depth = 11;
 			}
-			if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE)
+			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE)
 			{
 				GameObject chest = null;
 				if (difficulty == "EASY") chest = Instantiate(cooper_chest) as GameObject;
@@ -109,7 +109,7 @@ public class SelectLevelRoot : BaseRoot
 		}
 
 		// Tete de niveau (CP/CE1/CE2 - Calcul/lumiere)
-		if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE) label.text = GameManager.instance.classLevel.ToString() + " - " + Localization.instance.Get("CALCUL_ACE_TITLE");
+		if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE) label.text = GameManager.instance.classLevel.ToString() + " - " + Localization.instance.Get("CALCUL_ACE_TITLE");
 		else label.text = GameManager.instance.classLevel.ToString() + " - " + Localization.instance.Get("LIGHT_SPEED_TITLE");
 
 		ScreenManager.instance.GetActiveScreens()[0].gameObject.GetComponent<MenuBackgroundRoot>().alnotroLogo.SetActive(false);
@@ -127,7 +127,7 @@ public class SelectLevelRoot : BaseRoot
 
 	private void LoadScreen()
 	{
-		if ((int)GameManager.instance.mode == (int)GameLoop.modeEnum.CALCULATING_ACE) ScreenManager.instance.ReplaceScreen("RulesCaculeModePopup", true);
+		if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE) ScreenManager.instance.ReplaceScreen("RulesCaculeModePopup", true);
 		else ScreenManager.instance.ReplaceScreen("RulesSpeedModePopup", true);
 	}
 

@@ -44,7 +44,7 @@ public class Shop : MonoBehaviour
 			System.Action<string> canceled)
 	{
 		
-		androidPurchase f_purchase = (androidPurchase)this.gameObject.AddComponent<androidPurchase>();
+		androidPurchase f_purchase = this.gameObject.AddComponent<androidPurchase>();
 		f_purchase.productId = productId;
 		
 		if (complete != null)
@@ -70,7 +70,7 @@ public class Shop : MonoBehaviour
 			System.Action<string> restoreFail,
 			System.Action<string> productRestored)
 	{
-		androidRestore f_restore = (androidRestore)this.gameObject.AddComponent<androidRestore>();
+		androidRestore f_restore = this.gameObject.AddComponent<androidRestore>();
 		string[] products = new string[productPrices.Keys.Count];
 		productPrices.Keys.CopyTo(products,0);
 		f_restore.products = products;
@@ -96,7 +96,7 @@ public class Shop : MonoBehaviour
 		else
 		{
 			
-			androidPriceGetter getter = (androidPriceGetter)this.gameObject.AddComponent<androidPriceGetter>();
+			androidPriceGetter getter = this.gameObject.AddComponent<androidPriceGetter>();
 			getter.productPrices = productPrices;
 			
 			if (gotPrice != null)

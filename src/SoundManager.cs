@@ -39,7 +39,7 @@ public class SoundManager : MonoBehaviour {
 					
 					//if there is a change of scene, we preserve the object
 					DontDestroyOnLoad ( soundManager );
-					_soundManagerInstance = soundManager.AddComponent<SoundManager>() as SoundManager;
+					_soundManagerInstance = soundManager.AddComponent<SoundManager>();
 				}
 			}
 			

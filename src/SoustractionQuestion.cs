@@ -18,7 +18,7 @@ public class SoustractionQuestion : QuestionBuilder
 	
 	public override string ToString()
 	{
-		return (string)(b + " - " + a + " = ?");
+		return (b + " - " + a + " = ?");
 	}
 	
 	public override void GenerateAnswer()

@@ -13,7 +13,7 @@ public class TriangleQuestion : QuestionBuilder
 	
 	public override string ToString()
 	{
-		return (string)("Combien y a-t-il de triangles ? ");
+		return ("Combien y a-t-il de triangles ? ");
 	}
 	
 	public override void RenderIn(GameObject go)
