@@ -31,17 +31,17 @@ public class SelectLevelRoot : BaseRoot
 	{
 		base.Start();
 
-		// Chargement des donnÃ©e et dÃ©blocage
+		// Chargement des donnée et déblocage
 
 		for (int i = 0;i < 6;i++)
 		{
 			int score = PlayerPrefs.GetInt(GameManager.instance.classLevel.ToString()+" "+GameManager.instance.mode.ToString()+" "+(i+1).ToString()+" score");
 			string difficulty = PlayerPrefs.GetString(GameManager.instance.classLevel.ToString()+" "+GameManager.instance.mode.ToString()+" "+(i+1).ToString()+" difficulty");
 
-			if (score == 10) // Police dorÃ©e si score=10
+			if (score == 10) // Police dorée si score=10
 				buttons[i].GetComponentInChildren<UILabel>().font = font_gold;
 			
-			if (score >= 0 && difficulty != string.Empty) // Score et difficultÃ©
+			if (score >= 0 && difficulty != string.Empty) // Score et difficulté
 			{
 				GameObject obj = new GameObject();
 				obj.transform.parent = buttons[i].gameObject.transform;
@@ -86,13 +86,13 @@ public class SelectLevelRoot : BaseRoot
 			}
 		}
 		
-		// GÃ©rer et grand cadenas
+		// Gérer et grand cadenas
 		
 		for (int i = 1; i < (GameManager.instance.purchased?6:2); i++)
 		{
 			if (PlayerPrefs.GetInt(GameManager.instance.classLevel.ToString()+" "+GameManager.instance.mode.ToString()+" "+(i+1).ToString()+" unlocked") == 1 || GameManager.instance.allUnlocked)
 			{
-				// DÃ©blocage
+				// Déblocage
 				buttons[i].gameObject.GetComponent<BoxCollider>().enabled = true;
 				lockets[i].gameObject.SetActive(false);
 				buttons[i].gameObject.GetComponentInChildren<UISlicedSprite>().color = Color.white;
@@ -101,7 +101,7 @@ public class SelectLevelRoot : BaseRoot
 					l.color = Color.white;
 			}
 		}
-		// Cas spÃ©cial
+		// Cas spécial
 		if (!GameManager.instance.purchased && PlayerPrefs.GetInt(GameManager.instance.classLevel.ToString()+" "+GameManager.instance.mode.ToString()+" 3 unlocked") == 1)
 		{
 			buttons[2].gameObject.GetComponent<BoxCollider>().enabled = true;
@@ -131,7 +131,7 @@ public class SelectLevelRoot : BaseRoot
 		else ScreenManager.instance.ReplaceScreen("RulesSpeedModePopup", true);
 	}
 
-	// Chaque niveau charge un questions_package plus spÃ©cifique
+	// Chaque niveau charge un questions_package plus spécifique
 	
 	public void GoToLevel1()
 	{
