@@ -125,14 +125,14 @@ public class MultiplicationQuestion : QuestionBuilder {
 	    { 
 		    // AxB_Liste --------------------------------------------------------
 		    int[] list = {10, 20, 50, 100};
-		    // a is 0 to 19 and decides which operand comes from the list; Range(0, 4) gives any of
-		    // its four values.
+		    // a is 0 to 19 and decides which operand comes from the list, which
+		    // gives any of its four values.
 		    a = Random.Range(0, 20);
 		    if (a < 10)
-			    b = list[Random.Range(0, 4)];
+			    b = list[Random.Range(0, list.Length)];
 		    else {
 			    b = Random.Range(0, 9);
-			    a = list[Random.Range(0, 4)];
+			    a = list[Random.Range(0, list.Length)];
 		    }
 		    answer = a * b; 
 		    text = a.ToString() + " x " + b.ToString();
@@ -143,7 +143,7 @@ public class MultiplicationQuestion : QuestionBuilder {
 	    { 
 		    // CombiendeAenB_Liste --------------------------------------------------------
 		    int[] list = {10, 20, 50, 100};
-		    a = list[Random.Range(0, 4)];
+		    a = list[Random.Range(0, list.Length)];
 		    answer = Random.Range(1, 9);
 		    b = answer * a;
 		    text = "Combien de fois " + a.ToString() + " dans " + b.ToString() + " ?";
