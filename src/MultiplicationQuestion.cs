@@ -23,7 +23,7 @@ public enum TypeMultiplication
 
 public class MultiplicationQuestion : QuestionBuilder {
 
-	private TypeMultiplication dtype;
+	private TypeMultiplication mtype;
     private int minB;          
 	private int maxB;
     private string text; 
@@ -31,14 +31,14 @@ public class MultiplicationQuestion : QuestionBuilder {
 
 	public MultiplicationQuestion(TypeMultiplication t)
 	{
-		dtype = t;
+		mtype = t;
 	}
 
-    public MultiplicationQuestion(int miB, int maB, TypeMultiplication t)
+    public MultiplicationQuestion(int min, int max, TypeMultiplication t)
 	{
-        minB = miB;
-        maxB = maB;
-        dtype = t;
+        minB = min;
+        maxB = max;
+        mtype = t;
         // a and b are still at their defaults here; GenerateAnswer rewrites both strings.
         text = a.ToString() + " x " + b.ToString();
         s_toString = a.ToString() + " x " + b.ToString() + " = ?";
@@ -51,7 +51,7 @@ public class MultiplicationQuestion : QuestionBuilder {
 
     override public void GenerateAnswer()                               
     {
-	    if (dtype == TypeMultiplication.DoubleSimple) 
+	    if (mtype == TypeMultiplication.DoubleSimple) 
 	    { 
 		    // DoubleSimple --------------------------------------------------------
 		    answer = Random.Range(minNumber, maxNumber) * 2; 
@@ -60,7 +60,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Quel est le double de " + (answer / 2).ToString() + " ?";
         }     
 	    else
-	    if (dtype == TypeMultiplication.DoubleDizaineEntiere) 
+	    if (mtype == TypeMultiplication.DoubleDizaineEntiere) 
 	    { 
 		    // DoubleDizaineEntiere --------------------------------------------------------
 		    a = Random.Range(minNumber/10, maxNumber / 10) * 10;
@@ -69,7 +69,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Quel est le double de " + (answer / 2).ToString() + " ?";
         }     
 	    else
-	    if (dtype == TypeMultiplication.DoubleSansRetenue) 
+	    if (mtype == TypeMultiplication.DoubleSansRetenue) 
 	    { 
 		    // DoubleSansRetenue --------------------------------------------------------
 		    answer = Random.Range(1, 4) * 10 + Random.Range(1,4);
@@ -79,7 +79,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Quel est le double de " + (answer / 2).ToString() + " ?";
         }   
         else 
-	    if (dtype == TypeMultiplication.AxB) 
+	    if (mtype == TypeMultiplication.AxB) 
 	    { 
 		    // AxB --------------------------------------------------------
 		    a = Random.Range(minNumber, maxNumber);
@@ -89,7 +89,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = a.ToString() + " x " + b.ToString() + " = ?";
         }    
     	else
-	    if (dtype == TypeMultiplication.CombiendeAenB) 
+	    if (mtype == TypeMultiplication.CombiendeAenB) 
 	    { 
 		    // CombiendeAenB --------------------------------------------------------
 		    a = Random.Range(minNumber, maxNumber);
@@ -99,7 +99,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Combien de fois " + a.ToString() + " dans " + b.ToString() + " ?";
         }   
     	else
-	    if (dtype == TypeMultiplication.MoitieDeA) 
+	    if (mtype == TypeMultiplication.MoitieDeA) 
 	    { 
 		    // MoitieDeA --------------------------------------------------------
 		    do {
@@ -110,7 +110,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Quelle est la moitié de " + a.ToString() + " ?";
         }    
     	else
-	    if (dtype == TypeMultiplication.CombiendeAenB10) 
+	    if (mtype == TypeMultiplication.CombiendeAenB10) 
 	    { 
 		    // CombiendeAenB10 --------------------------------------------------------
 		    a = Random.Range(minNumber, maxNumber);
@@ -121,7 +121,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Combien de fois " + a.ToString() + " dans " + b.ToString() + " ?";
         }   
     	else
-	    if (dtype == TypeMultiplication.AxB_Liste) 
+	    if (mtype == TypeMultiplication.AxB_Liste) 
 	    { 
 		    // AxB_Liste --------------------------------------------------------
 		    int[] list = {10, 20, 50, 100};
@@ -139,7 +139,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = a.ToString() + " x " + b.ToString()+ " = ?";
         }    
     	else
-	    if (dtype == TypeMultiplication.CombiendeAenB_Liste) 
+	    if (mtype == TypeMultiplication.CombiendeAenB_Liste) 
 	    { 
 		    // CombiendeAenB_Liste --------------------------------------------------------
 		    int[] list = {10, 20, 50, 100};
@@ -150,7 +150,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Combien de fois " + a.ToString() + " dans " + b.ToString() + " ?";
         }    
     	else
-	    if (dtype == TypeMultiplication.DoubleListe) 
+	    if (mtype == TypeMultiplication.DoubleListe) 
 	    { 
 		    // DoubleListe --------------------------------------------------------
 		    a = Random.Range(1, 22);
@@ -162,7 +162,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Quel est le double de " + (answer / 2).ToString() + " ?";
         }   
     	else
-	    if (dtype == TypeMultiplication.MoitieListe) 
+	    if (mtype == TypeMultiplication.MoitieListe) 
 	    { 
 		    // MoitieListe --------------------------------------------------------
 		    answer = Random.Range(1, 22);
@@ -173,7 +173,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Quelle est la moitié de " + a.ToString() + " ?";
         }    
 	    else
-	    if (dtype == TypeMultiplication.AxB_CE2_J4) 
+	    if (mtype == TypeMultiplication.AxB_CE2_J4) 
 	    { 
 		    // AxB_CE2_J4 --------------------------------------------------------	
 		    a = Random.Range(2, 9);
@@ -195,7 +195,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = a.ToString() + " x " + b.ToString() + " = ?";
         }     
     	else
-	    if (dtype == TypeMultiplication.CombiendeAenB_CE2_J4) 
+	    if (mtype == TypeMultiplication.CombiendeAenB_CE2_J4) 
 	    { 
 		    // CombiendeAenB_CE2_J4 --------------------------------------------------------
 		    
@@ -209,7 +209,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString = "Combien de fois " + a.ToString() + " dans " + b.ToString() + " ?";
         }     
     	else
-	    if (dtype == TypeMultiplication.AB10_100_Inf1000)
+	    if (mtype == TypeMultiplication.AB10_100_Inf1000)
 	    {
 		    // AB10_100_Inf1000 --------------------------------------------------------
 
@@ -233,7 +233,7 @@ public class MultiplicationQuestion : QuestionBuilder {
 		    s_toString = as_ + " x " + bs_ + " = ?";
 	    } 
         else
-        if (dtype == TypeMultiplication.CombiendeAenB_CE2_J6)
+        if (mtype == TypeMultiplication.CombiendeAenB_CE2_J6)
         {
 	        // CombiendeAenB_CE2_J6 --------------------------------------------------------
 	        var p2 = Random.Range (1, 6);
@@ -260,7 +260,7 @@ public class MultiplicationQuestion : QuestionBuilder {
 	        s_toString = "Combien de fois " + as_ + " dans " + bs_ + " ?";
         }
         else
-        if (dtype == TypeMultiplication.CE2J5)
+        if (mtype == TypeMultiplication.CE2J5)
         {
             do
                 a = UnityEngine.Random.Range(1, 9);
@@ -277,7 +277,7 @@ public class MultiplicationQuestion : QuestionBuilder {
             s_toString =a.ToString() +" x "+b.ToString(); 
         }
         else
-        if (dtype == TypeMultiplication.Combien_CE2J5)
+        if (mtype == TypeMultiplication.Combien_CE2J5)
         {
             do
                 a = UnityEngine.Random.Range(1,9);
@@ -314,17 +314,17 @@ public class MultiplicationQuestion : QuestionBuilder {
     {
 	    // Double and half clips read a alone; the counting types read "combien de fois a dans b";
 	    // everything else reads "a fois b".
-	    if (dtype == TypeMultiplication.DoubleSimple || dtype == TypeMultiplication.DoubleDizaineEntiere || dtype == TypeMultiplication.DoubleSansRetenue || dtype == TypeMultiplication.DoubleListe)
+	    if (mtype == TypeMultiplication.DoubleSimple || mtype == TypeMultiplication.DoubleDizaineEntiere || mtype == TypeMultiplication.DoubleSansRetenue || mtype == TypeMultiplication.DoubleListe)
 	    {
 		    sounds.Add(Resources.Load("Sounds/" + "double", typeof(AudioClip)) as AudioClip);
 		    sounds.Add(Resources.Load("Sounds/" + a.ToString(), typeof(AudioClip)) as AudioClip);
-	    } else if(dtype == TypeMultiplication.CombiendeAenB || dtype == TypeMultiplication.CombiendeAenB10 || dtype == TypeMultiplication.CombiendeAenB_Liste || dtype == TypeMultiplication.CombiendeAenB_CE2_J4 || dtype == TypeMultiplication.CombiendeAenB_CE2_J6 || dtype == TypeMultiplication.Combien_CE2J5)
+	    } else if(mtype == TypeMultiplication.CombiendeAenB || mtype == TypeMultiplication.CombiendeAenB10 || mtype == TypeMultiplication.CombiendeAenB_Liste || mtype == TypeMultiplication.CombiendeAenB_CE2_J4 || mtype == TypeMultiplication.CombiendeAenB_CE2_J6 || mtype == TypeMultiplication.Combien_CE2J5)
 	    {
 		    sounds.Add(Resources.Load("Sounds/" + "combien_fois", typeof(AudioClip)) as AudioClip);
 		    sounds.Add(Resources.Load("Sounds/" + a.ToString(), typeof(AudioClip)) as AudioClip);
 		    sounds.Add(Resources.Load("Sounds/" + "dans", typeof(AudioClip)) as AudioClip);
 		    sounds.Add(Resources.Load("Sounds/" + b.ToString(), typeof(AudioClip)) as AudioClip);
-	    } else if(dtype == TypeMultiplication.MoitieListe || dtype == TypeMultiplication.MoitieDeA)
+	    } else if(mtype == TypeMultiplication.MoitieListe || mtype == TypeMultiplication.MoitieDeA)
 	    {
 		    sounds.Add(Resources.Load("Sounds/" + "moitie", typeof(AudioClip)) as AudioClip);
 		    sounds.Add(Resources.Load("Sounds/" + a.ToString(), typeof(AudioClip)) as AudioClip);
