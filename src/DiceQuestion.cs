@@ -4,9 +4,9 @@ public class DiceQuestion : QuestionBuilder {
 
 	public bool 	dice5;
 	
-	public DiceQuestion(bool b)
+	public DiceQuestion(bool isDice5)
 	{
-		dice5 = b;
+		dice5 = isDice5;
 	}
 
 	override public string ToString()

@@ -757,17 +757,17 @@ void EraseAnswer() {
   /// score is kept when it is at least equal. An easier difficulty never replaces it.
   /// </summary>
   void RegisterScore() {
-    string difficulty = PlayerPrefs.GetString(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " +GameManager.instance.level.ToString()+ " difficulty");
+    string savedDifficulty = PlayerPrefs.GetString(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " +GameManager.instance.level.ToString()+ " difficulty");
     int lastScore = PlayerPrefs.GetInt(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " + GameManager.instance.level.ToString() + " score");
 
-    if (difficulty == "EASY" && (GameManager.instance.difficulty == difficultyEnum.HARD || GameManager.instance.difficulty == difficultyEnum.MEDIUM)){
+    if (savedDifficulty == "EASY" && (GameManager.instance.difficulty == difficultyEnum.HARD || GameManager.instance.difficulty == difficultyEnum.MEDIUM)){
       PlayerPrefs.SetString(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " +GameManager.instance.level.ToString()+ " difficulty", GameManager.instance.difficulty.ToString());
       PlayerPrefs.SetInt(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " + GameManager.instance.level.ToString() + " score", points);
-    }else if (difficulty == "MEDIUM" && (GameManager.instance.difficulty == difficultyEnum.HARD)){
+    }else if (savedDifficulty == "MEDIUM" && (GameManager.instance.difficulty == difficultyEnum.HARD)){
       PlayerPrefs.SetString(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " + GameManager.instance.level.ToString() + " difficulty", GameManager.instance.difficulty.ToString());
       PlayerPrefs.SetInt(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " + GameManager.instance.level.ToString() + " score", points);
     }else if (lastScore <= points){
-      if ((difficulty == "EASY" && GameManager.instance.difficulty == difficultyEnum.EASY) || (difficulty == "MEDIUM" && GameManager.instance.difficulty == difficultyEnum.MEDIUM) || (difficulty == "HARD" && GameManager.instance.difficulty == difficultyEnum.HARD) || difficulty == string.Empty){
+      if ((savedDifficulty == "EASY" && GameManager.instance.difficulty == difficultyEnum.EASY) || (savedDifficulty == "MEDIUM" && GameManager.instance.difficulty == difficultyEnum.MEDIUM) || (savedDifficulty == "HARD" && GameManager.instance.difficulty == difficultyEnum.HARD) || savedDifficulty == string.Empty){
         PlayerPrefs.SetString(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " + GameManager.instance.level.ToString() + " difficulty", GameManager.instance.difficulty.ToString());
         PlayerPrefs.SetInt(GameManager.instance.classLevel.ToString() + " " + GameManager.instance.mode.ToString() + " " + GameManager.instance.level.ToString() + " score", points);
       }

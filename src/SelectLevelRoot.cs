@@ -46,12 +46,12 @@ public class SelectLevelRoot : BaseRoot
 				GameObject obj = new GameObject();
 				obj.transform.parent = buttons[i].gameObject.transform;
 				obj.layer = 16;
-				UILabel label = obj.AddComponent("UILabel") as UILabel;
-				label.font = score==10?font_gold:font;
+				UILabel scoreLabel = obj.AddComponent("UILabel") as UILabel;
+				scoreLabel.font = score==10?font_gold:font;
 				obj.transform.localPosition = new Vector3(0f, -90f, -1f);
 				obj.transform.localScale = new Vector3(75f, 75f);
-				label.text = ((score<10)?"0"+score:"10")+"/10";
-				label.depth = 11;
+				scoreLabel.text = ((score<10)?"0"+score:"10")+"/10";
+				scoreLabel.depth = 11;
 			}
 			if (GameManager.instance.mode == GameLoop.modeEnum.CALCULATING_ACE)
 			{
@@ -71,17 +71,17 @@ public class SelectLevelRoot : BaseRoot
 			else
 			{
 				difficulty = PlayerPrefs.GetString(GameManager.instance.classLevel.ToString()+" "+GameManager.instance.mode.ToString()+" "+(i+1).ToString()+" difficulty");
-				GameObject clessidre = null;
-				if (difficulty == "EASY") clessidre = Instantiate(bronze_hourglass) as GameObject;
-				else if (difficulty == "MEDIUM") clessidre = Instantiate(silver_hourglass) as GameObject;
-				else if (difficulty == "HARD") clessidre = Instantiate(gold_hourglass) as GameObject;
-				if (clessidre != null)
+				GameObject hourglass = null;
+				if (difficulty == "EASY") hourglass = Instantiate(bronze_hourglass) as GameObject;
+				else if (difficulty == "MEDIUM") hourglass = Instantiate(silver_hourglass) as GameObject;
+				else if (difficulty == "HARD") hourglass = Instantiate(gold_hourglass) as GameObject;
+				if (hourglass != null)
 				{
-					clessidre.transform.parent = buttons[i].gameObject.transform;
-					clessidre.transform.localPosition = new Vector3(155f,-110f,-10f);
-					clessidre.transform.localScale = new Vector3(0.32f,0.34f,1f);
-					clessidre.GetComponentInChildren<UILabel>().enabled = false;
-					clessidre.layer = 16;
+					hourglass.transform.parent = buttons[i].gameObject.transform;
+					hourglass.transform.localPosition = new Vector3(155f,-110f,-10f);
+					hourglass.transform.localScale = new Vector3(0.32f,0.34f,1f);
+					hourglass.GetComponentInChildren<UILabel>().enabled = false;
+					hourglass.layer = 16;
 				}
 			}
 		}

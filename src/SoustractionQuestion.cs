@@ -156,19 +156,19 @@ public class SoustractionQuestion : QuestionBuilder
 	
 	public override void RenderIn(GameObject go)
 	{
-		GameObject label = new GameObject();
-		label.transform.parent = go.transform;
-		label.transform.localScale = new Vector3(187, 187, 1);
-		label.transform.localPosition = new Vector3(-527, 61, -720);
+		GameObject go_label = new GameObject();
+		go_label.transform.parent = go.transform;
+		go_label.transform.localScale = new Vector3(187, 187, 1);
+		go_label.transform.localPosition = new Vector3(-527, 61, -720);
 		
-		UILabel l = label.AddComponent("UILabel") as UILabel;
-		l.font = GameManager.instance.font;
-		l.maxLineCount = 1;
-		l.lineWidth = 450;
-		l.shrinkToFit = true;
-		l.text = b.ToString() + " - " + a.ToString();
-		l.color = Color.black;
-		l.depth = 13;
+		UILabel label = go_label.AddComponent("UILabel") as UILabel;
+		label.font = GameManager.instance.font;
+		label.maxLineCount = 1;
+		label.lineWidth = 450;
+		label.shrinkToFit = true;
+		label.text = b.ToString() + " - " + a.ToString();
+		label.color = Color.black;
+		label.depth = 13;
 	}
 	
 	public override void GenerateSound()
