@@ -18,7 +18,7 @@ public class QuestionPackage : MonoBehaviour
 	
 	protected int questionIndex;
 	protected List<QuestionBuilder> questions;
-	protected Dictionary<QuestionBuilder, float> randomSeeds;
+	protected Dictionary<QuestionBuilder, float> sortKeys;
 	
 	private void Awake()
 	{
@@ -363,7 +363,7 @@ public class QuestionPackage : MonoBehaviour
 	public void GenerateQuestions()
 	{
 		questions = new List<QuestionBuilder>();
-		randomSeeds = new Dictionary<QuestionBuilder, float>();
+		sortKeys = new Dictionary<QuestionBuilder, float>();
 		
 		bool sameQuestion;
 		foreach (QuestionInfo info in questionInfos)
@@ -437,7 +437,7 @@ public class QuestionPackage : MonoBehaviour
 				questions.Add(question);
 				// Each question gets one fixed random key, so the sort comparer stays consistent
 				// during the shuffle.
-				randomSeeds.Add(question, Random.value);
+				sortKeys.Add(question, Random.value);
 			}
 		}
 		// For CE2 level 6 the questions keep their configured order; every other level is
@@ -462,9 +462,6 @@ public class QuestionPackage : MonoBehaviour
 	/// </summary>
 	protected int CompareQuestions(QuestionBuilder q1, QuestionBuilder q2)
 	{
-		float r1 = randomSeeds[q1];
-		float r2 = randomSeeds[q2];
-		
-		return r1.CompareTo(r2);
+		return sortKeys[q1].CompareTo(sortKeys[q2]);
 	}
 }
