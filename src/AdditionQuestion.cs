@@ -98,10 +98,10 @@ public class AdditionQuestion : QuestionBuilder {
         if (atype == TypeAddition.Dizaine_CentaineEntiere_TotalInf1000) 
         {
             // Dizaine_CentaineEntiere_TotalInf1000 --------------------------------------------------------
-            int p0 = Random.Range(1,10);
-            // The int form of Random.Range leaves out the upper bound, so p0 is 1 to 9: values 1
+            int pick = Random.Range(1,10);
+            // The int form of Random.Range leaves out the upper bound, so pick is 1 to 9: values 1
             // to 4 give tens, 5 to 9 give hundreds.
-            if (p0 < 5)
+            if (pick < 5)
             {
                 a = Random.Range(1, 9) * 10;
                 b = Random.Range(1, 9) * 10;

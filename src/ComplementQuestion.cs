@@ -128,9 +128,9 @@ public class ComplementQuestion : QuestionBuilder {
             a = Random.Range(minNumber/10, (b / 10) - 1) * 10;
             // The same units digit is added to both, so the difference stays a whole number of
             // tens.
-            int p = Random.Range(0,9);
-            b += p;
-            a += p;
+            int units = Random.Range(0,9);
+            b += units;
+            a += units;
             answer = b - a;    
         }
         else
@@ -192,8 +192,8 @@ public class ComplementQuestion : QuestionBuilder {
         if (ctype == TypeComplement.CE1J4)
         {
             // CE1J4 --------------------------------------------------------
-            var pp = Random.Range (1, 10);
-            if (pp < 5) {
+            var pick = Random.Range (1, 10);
+            if (pick < 5) {
                 b =  Random.Range (2, 18) * 10;
                 // a stays below b, so the answer is a positive number of tens or hundreds.
                 a = Random.Range (1, (b/10 < 9 ? b/10 : 9)) * 10;

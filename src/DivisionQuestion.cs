@@ -60,20 +60,20 @@ public class DivisionQuestion : QuestionBuilder {
 	    if (dtype == TypeDivision.Division_CE2_J6)
 	    {
 		    // CE2J6 --------------------------------------------------------
-		    var p2 = Random.Range (1, 6);
-		    if (p2 % 2 == 0) {
+		    var pick = Random.Range (1, 6);
+		    if (pick % 2 == 0) {
 			    a = Random.Range (1, 99) * 10;
-			    p2 = Random.Range (1, 6);
-			    if (p2 % 2 == 0) {
+			    pick = Random.Range (1, 6);
+			    if (pick % 2 == 0) {
 				    b =  10;
 			    } else
 				    b = a/10;
 		    } else {
 			    a = Random.Range (1, 99) * 100;
-			    p2 = Random.Range (1, 6);
-			    if (p2 < 3) {
+			    pick = Random.Range (1, 6);
+			    if (pick < 3) {
 				    b =  10;
-			    } else if (p2 < 5)
+			    } else if (pick < 5)
 				    b = 100;
 			    else b = a/100;
 		    }

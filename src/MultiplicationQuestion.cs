@@ -236,20 +236,20 @@ public class MultiplicationQuestion : QuestionBuilder {
         if (mtype == TypeMultiplication.CombiendeAenB_CE2_J6)
         {
 	        // CombiendeAenB_CE2_J6 --------------------------------------------------------
-	        var p2 = Random.Range (1, 6);
-	        if (p2 % 2 == 0) {
+	        var pick = Random.Range (1, 6);
+	        if (pick % 2 == 0) {
 		        b = Random.Range (1, 99) * 10;
-		        p2 = Random.Range (1, 6);
-		        if (p2 % 2 == 0) {
+		        pick = Random.Range (1, 6);
+		        if (pick % 2 == 0) {
 			        a =  10;
 		        } else
 			        a = b/10;
 	        } else {
 		        b = Random.Range (1, 99) * 100;
-		        p2 = Random.Range (1, 6);
-		        if (p2 < 3) {
+		        pick = Random.Range (1, 6);
+		        if (pick < 3) {
 			        a =  10;
-		        } else if (p2 < 5)
+		        } else if (pick < 5)
 			        a = 100;
 		        else a = b/100;
 	        }

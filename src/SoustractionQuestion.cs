@@ -23,7 +23,7 @@ public class SoustractionQuestion : QuestionBuilder
 	
 	public override void GenerateAnswer()
 	{
-		int c;
+		int pick;
 		switch (stype)
 		{
 			case TypeSoustraction.BmoinsA:
@@ -132,8 +132,8 @@ public class SoustractionQuestion : QuestionBuilder
 				answer = b-a;
 				break;
 			case TypeSoustraction.CE1J4:
-				c = Random.Range(1,10);
-				if(c<5)
+				pick = Random.Range(1,10);
+				if(pick<5)
 				{
 					b = Random.Range(2,18)*10;
 					// Tens case: a is whole tens capped below both b/10 and 9, e.g. b=120 gives a
