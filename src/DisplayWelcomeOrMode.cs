@@ -21,10 +21,10 @@ public class DisplayWelcomeOrMode : MonoBehaviour {
 			PlayerPrefs.Save();
 		}
 		// Waits just past the screen fade-in before pushing, so the push starts after the fade.
-		Invoke("LoadWelcome", (ScreenManager.instance.fadeInDuration+0.01f));
+		Invoke("LoadFirstScreen", (ScreenManager.instance.fadeInDuration+0.01f));
 	}
 
-	private void LoadWelcome()
+	private void LoadFirstScreen()
 	{
 		ScreenManager.instance.PushScreen(screen);
 	}
