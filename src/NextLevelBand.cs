@@ -154,7 +154,7 @@ public class NextLevelBand : MonoBehaviour {
 		transform.root.GetComponent<GameRoot>().LoseFocus();
 		if(!GameManager.instance.purchased)
 		{
-			Shop.instance.Pucharse(Shop.fullProductIdentifier("gp_version_complete"), ItemBought, BuyError, ItemCancelled);
+			Shop.instance.Purchase(Shop.fullProductIdentifier("gp_version_complete"), ItemBought, BuyError, ItemCancelled);
 		}
 	}
 	

@@ -244,7 +244,7 @@ public class SelectLevelRoot : BaseRoot
 			LoseFocus();
 			
 			ScreenManager.instance.GetActiveScreens()[0].gameObject.GetComponent<MenuBackgroundRoot>().canBack = false;
-			Shop.instance.Pucharse(Shop.fullProductIdentifier("gp_version_complete"), ItemBought, BuyError, ItemCancelled);
+			Shop.instance.Purchase(Shop.fullProductIdentifier("gp_version_complete"), ItemBought, BuyError, ItemCancelled);
 		}
 	}
 	

@@ -174,7 +174,7 @@ public class SelectModeRoot : BaseRoot
 		{
 			LoseFocus();
 			ScreenManager.instance.GetActiveScreens()[0].gameObject.GetComponent<MenuBackgroundRoot>().canBack=false;
-			Shop.instance.Pucharse(Shop.fullProductIdentifier("gp_version_complete"),
+			Shop.instance.Purchase(Shop.fullProductIdentifier("gp_version_complete"),
 				ItemBought,
 				BuyError,
 				ItemCancelled);

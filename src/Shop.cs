@@ -38,23 +38,23 @@ public class Shop : MonoBehaviour
 		protected set;
 	}
 
-	public void Pucharse(string productId,
+	public void Purchase(string productId,
 			System.Action<string> complete,
 			System.Action<string> fail,
 			System.Action<string> canceled)
 	{
 		
-		androidPurchase f_purchase = this.gameObject.AddComponent<androidPurchase>();
-		f_purchase.productId = productId;
+		androidPurchase purchase = this.gameObject.AddComponent<androidPurchase>();
+		purchase.productId = productId;
 		
 		if (complete != null)
-            f_purchase.OnSuccess = complete;
+            purchase.OnSuccess = complete;
 		
 		if (fail != null)
-            f_purchase.OnFail = fail;
+            purchase.OnFail = fail;
 		
 		if (canceled != null)
-            f_purchase.OnCancelled = canceled;
+            purchase.OnCancelled = canceled;
 	}
 
 	private bool PricesAlreadyFetched()
@@ -70,19 +70,19 @@ public class Shop : MonoBehaviour
 			System.Action<string> restoreFail,
 			System.Action<string> productRestored)
 	{
-		androidRestore f_restore = this.gameObject.AddComponent<androidRestore>();
+		androidRestore restore = this.gameObject.AddComponent<androidRestore>();
 		string[] products = new string[productPrices.Keys.Count];
 		productPrices.Keys.CopyTo(products,0);
-		f_restore.products = products;
+		restore.products = products;
 		
 		if (restoreOK != null)
-            f_restore.OnSuccess += restoreOK;
+            restore.OnSuccess += restoreOK;
 		
 		if (restoreFail != null)
-            f_restore.OnFail += restoreFail;
+            restore.OnFail += restoreFail;
 		
 		if (productRestored != null)
-            f_restore.ProductRestored += productRestored;
+            restore.ProductRestored += productRestored;
 	}
 
 	public void GetPrices(Action gotPrice,
