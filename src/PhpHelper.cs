@@ -48,7 +48,6 @@ public class PhpHelper : MonoBehaviour
   #region Coroutines
   IEnumerator DoCallPhp()
   {
-    string post_url = url;
     string argsConcat = string.Empty;
     
     // Create post form with hash args
@@ -63,17 +62,17 @@ public class PhpHelper : MonoBehaviour
     
     if(Debug.isDebugBuild)
     {
-      Debug.Log(post_url);
+      Debug.Log(url);
     }
     
-    // Do a POST on post_url with form post
-    WWW hs_post = new WWW(post_url, form);
-    yield return hs_post;
+    // Do a POST on url with form post
+    WWW post = new WWW(url, form);
+    yield return post;
     
     // Try to parse JSON output
-    if(string.IsNullOrEmpty(hs_post.error))
+    if(string.IsNullOrEmpty(post.error))
     {
-      string decodedText = CryptoHelper.DecodeString(hs_post.text);
+      string decodedText = CryptoHelper.DecodeString(post.text);
       Dictionary<string, object> output = Torlevik.Json.Deserialize(decodedText) as Dictionary<string, object>;
       
       // If the output is no JSON object, or 'error' property exists on it --> there is an error
@@ -98,7 +97,7 @@ public class PhpHelper : MonoBehaviour
     else
     {
       // Otherwise there is a HTTP/connection error
-      error = hs_post.error;
+      error = post.error;
       if(onRequestFail != null)
       {
         onRequestFail(this);
