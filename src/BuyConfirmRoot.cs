@@ -13,8 +13,7 @@ public class BuyConfirmRoot : BaseRoot
 			string sName = ScreenManager.instance.GetActiveScreens () [1].name;
 			// Screen names are expected to contain an underscore; without one, Remove throws on
 			// index -1.
-			int index = sName.IndexOf ('_');
-			sName = sName.Remove (index);
+			sName = sName.Remove (sName.IndexOf ('_'));
 			if(sName == "SelectLevel")
 			{
 				ScreenManager.instance.ReplaceScreen("SelectLevel", false);			

@@ -42,8 +42,7 @@ public class MenuBackgroundRoot : BaseRoot
             // Index 1 is the screen above this background. Screen names must contain '_'; Remove
             // throws when IndexOf returns -1.
             string screen = ScreenManager.instance.GetActiveScreens()[1].name;
-            int index = screen.IndexOf('_');
-            screen = screen.Remove(index);
+            screen = screen.Remove(screen.IndexOf('_'));
 
             if (screen == "Informations")
             {
@@ -88,8 +87,7 @@ public class MenuBackgroundRoot : BaseRoot
     {
         SoundManager.instance.StopSounds();
         string screen = ScreenManager.instance.GetActiveScreens()[1].name;
-		int index = screen.IndexOf('_');
-		screen = screen.Remove(index);
+		screen = screen.Remove(screen.IndexOf('_'));
         if (screen != "Informations")
         {
             // Information itself is never recorded as the origin, so back from it never loops to
