@@ -3,8 +3,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Playing a level on the host's Game screen: J8 Calculating Ace, J9 Light Speed, J10 level end, J11 in-game menu,
-// J18 analytics, J22 layout; then the rules they rest on.
+// Playing a level on the host's Game screen: Calculating Ace, Light Speed, level end, in-game menu, analytics and
+// layout; then the rules they rest on.
 public class GameTests
 {
 	public static Session Level(string mode, string classButton, int level, string difficulty, System.Action<Session> before = null)

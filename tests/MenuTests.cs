@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The menu jobs through the host's screens, as a user types them: J1 launch, J2 Welcome, J3 mode, J4 class,
-// J5 level selection, J6 rules and difficulty, J12 Informations, J13 parental lock, J15 back key and quit.
+// The menu jobs through the host's screens, as a user types them: launch, Welcome, mode, class, level selection,
+// rules and difficulty, Informations, parental lock, back key and quit.
 public class MenuTests
 {
 	[Fact]

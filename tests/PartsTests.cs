@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// J17 sound, J19 server request, J20 language choice, J21 the project's UI parts, J22 screen ratio.
+// Sound, server request, language choice, the project's UI parts, screen ratio.
 public class PartsTests
 {
 	static Session Menus() { return new Session(null, x => PlayerPrefs.SetInt("First Launch", 1)); }

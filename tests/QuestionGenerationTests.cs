@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// J7: every question type draws its operands and answer by its rule, shows them on the board and the card, and names
+// Every question type draws its operands and answer by its rule, shows them on the board and the card, and names
 // them in its clips; a package makes its questions without repeats and shuffles them.
 public class QuestionGenerationTests
 {

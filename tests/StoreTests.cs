@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J14 full version through the billing stand-in, J16 reset of all saved data.
+// Full version through the billing stand-in, reset of all saved data.
 public class StoreTests
 {
 	static BaseRoot Top() { return (Object.FindObjectOfType(typeof(ScreenManager)) as ScreenManager).GetActiveScreens().Last().GetComponent<BaseRoot>(); }
