@@ -10,7 +10,7 @@ public class SelectModeRoot : BaseRoot
 	public GameObject buyButton;
 	public GameObject restoreButton;
 	public Transform panel;
-	private GameObject loadInstance;
+	private GameObject badge;
 	private bool success = true;
 	
 	// Use this for initialization
@@ -51,12 +51,12 @@ public class SelectModeRoot : BaseRoot
 		
 		if (success)
 		{
-			loadInstance = (GameObject)GameObject.Instantiate(GoldChest);
-			loadInstance.layer = this.gameObject.layer;
-			loadInstance.GetComponent<UISprite>().depth = 38;
-			loadInstance.transform.parent = buttonCM.transform;
-			loadInstance.transform.localPosition = new Vector3(258, -172, -10);
-			loadInstance.transform.localScale = new Vector3(218, 231);
+			badge = (GameObject)GameObject.Instantiate(GoldChest);
+			badge.layer = this.gameObject.layer;
+			badge.GetComponent<UISprite>().depth = 38;
+			badge.transform.parent = buttonCM.transform;
+			badge.transform.localPosition = new Vector3(258, -172, -10);
+			badge.transform.localScale = new Vector3(218, 231);
 		}
 		
 		success = true;
@@ -81,11 +81,11 @@ public class SelectModeRoot : BaseRoot
 		
 		if (success)
 		{
-			loadInstance = (GameObject)GameObject.Instantiate(GoldHouglass);
-			loadInstance.layer = this.gameObject.layer;
-			loadInstance.transform.parent = buttonSM.transform;
-			loadInstance.transform.localPosition = new Vector3(218, -176, -10);
-			loadInstance.transform.localScale = new Vector3(0.37f, 0.37f);
+			badge = (GameObject)GameObject.Instantiate(GoldHouglass);
+			badge.layer = this.gameObject.layer;
+			badge.transform.parent = buttonSM.transform;
+			badge.transform.localPosition = new Vector3(218, -176, -10);
+			badge.transform.localScale = new Vector3(0.37f, 0.37f);
 		}
 	}
 	
